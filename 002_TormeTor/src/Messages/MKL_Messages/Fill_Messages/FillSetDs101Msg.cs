@@ -1,0 +1,45 @@
+namespace TormeTor.Messages.MKL_Messages.Fill_Messages
+{
+    public class FillSetDs101Msg : MessageBase
+    {
+        private byte _shieldPassThru;
+
+        public byte ShieldPassThru
+        {
+            get { return _shieldPassThru; }
+            set
+            {
+                if (value != _shieldPassThru)
+                {
+                    _shieldPassThru = value;
+                    SetCommandData();
+                }
+            }
+        }
+
+        public FillSetDs101Msg()
+            : base(0)
+        {
+            InitializeVariables();
+        }
+
+        public FillSetDs101Msg(byte shieldPassThru)
+            : base(0)
+        {
+            InitializeVariables();
+            ShieldPassThru = shieldPassThru;
+        }
+
+        public void SetCommandData()
+        {
+            CommandData = $"{_shieldPassThru:X2}";
+        }
+
+        private void InitializeVariables()
+        {
+            CommandValue = 0x2B;
+            Name = MklMessages.MklMessageDefinitions[0x2B];
+            MaxPayloadLength = 1;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+namespace TormeTor.Messages.MKL_Messages.Fill_Messages
+{
+    public class FillSetLinkMsg : MessageBase
+    {
+        private byte _link;
+
+        public byte Link
+        {
+            get { return _link; }
+            set
+            {
+                if (value != _link)
+                {
+                    _link = value;
+                    SetCommandData();
+                }
+            }
+        }
+
+        public FillSetLinkMsg()
+            : base(0)
+        {
+            InitializeVariables();
+        }
+
+        public FillSetLinkMsg(byte link)
+            : base(0)
+        {
+            InitializeVariables();
+            Link = link;
+        }
+
+        public void SetCommandData()
+        {
+            CommandData = $"{_link:X2}";
+        }
+
+        private void InitializeVariables()
+        {
+            CommandValue = 0x63;
+            Name = MklMessages.MklMessageDefinitions[0x63];
+            MaxPayloadLength = 1;
+        }
+    }
+}

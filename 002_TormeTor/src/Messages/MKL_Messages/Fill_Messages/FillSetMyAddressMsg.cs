@@ -1,0 +1,45 @@
+namespace TormeTor.Messages.MKL_Messages.Fill_Messages
+{
+    public class FillSetMyAddressMsg : MessageBase
+    {
+        private byte _myAddress;
+
+        public byte MyAddress
+        {
+            get { return _myAddress; }
+            set
+            {
+                if (value != _myAddress)
+                {
+                    _myAddress = value;
+                    SetCommandData();
+                }
+            }
+        }
+
+        public FillSetMyAddressMsg()
+            : base(0)
+        {
+            InitializeVariables();
+        }
+
+        public FillSetMyAddressMsg(byte myAddress)
+            : base(0)
+        {
+            InitializeVariables();
+            MyAddress = myAddress;
+        }
+
+        public void SetCommandData()
+        {
+            CommandData = $"{_myAddress:X2}";
+        }
+
+        private void InitializeVariables()
+        {
+            CommandValue = 0x4F;
+            Name = MklMessages.MklMessageDefinitions[0x4F];
+            MaxPayloadLength = 1;
+        }
+    }
+}

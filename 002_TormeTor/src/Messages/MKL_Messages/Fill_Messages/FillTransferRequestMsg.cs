@@ -1,0 +1,62 @@
+using System;
+using System.Linq;
+
+namespace TormeTor.Messages.MKL_Messages.Fill_Messages
+{
+    public class FillTransferRequestMsg : MessageBase
+    {
+        private byte[] _data;
+
+        public byte[] Data
+        {
+            get { return _data; }
+            set
+            {
+                if (value != _data)
+                {
+                    _data = value;
+                    DataLength = (byte)Data.Length;
+                    MaxPayloadLength = (ushort)(DataLength + 1);
+                    SetCommandData();
+                }
+            }
+        }
+
+        public byte DataLength { get; set; }
+
+        public FillTransferRequestMsg()
+            : base(0)
+        {
+            DataLength = 0;
+            Data = new byte[0];
+            InitializeVariables();
+        }
+
+        public FillTransferRequestMsg(byte[] data)
+            : base(0)
+        {
+            Data = data;
+            DataLength = (byte)Data.Length;
+            InitializeVariables();
+        }
+
+        public void SetCommandData()
+        {
+            var transferData = Data.Reverse().ToArray();
+            CommandData = $"{transferData.Length:X2} ";
+
+            foreach (var d in transferData)
+            {
+                CommandData += $"{d:X2} ";
+            }
+
+            CommandData = CommandData.Trim();
+        }
+
+        private void InitializeVariables()
+        {
+            CommandValue = 0x67;
+            Name = MklMessages.MklMessageDefinitions[0x67];
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace TormeTor.Messages.TAM_Messages
+{
+    public class GetFirmwareVersionRequestMsg : CommandMsg
+    {
+        public GetFirmwareVersionRequestMsg() : base(0x00)
+        {
+            CommandValue = 0xEA;
+            Name = Globals.CommandMessages[0xEA];
+            PayloadLength = 0;
+            CommandData = string.Empty;
+        }
+    }
+}

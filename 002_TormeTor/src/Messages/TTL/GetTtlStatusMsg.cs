@@ -1,0 +1,24 @@
+namespace TormeTor.Messages.TTL
+{
+    /// <summary>
+    /// Get Ttl Status Message 
+    /// </summary>
+    public class GetTtlStatusMsg : TtlMessageBase
+    {
+        /// <summary>
+        /// Construct Message
+        /// </summary>
+        public GetTtlStatusMsg() : base()
+        {
+            this.CommandValue = 0x05;
+            this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
+            ProcessData();
+        }
+        #region Private Functions
+        private void ProcessData()
+        {
+            this.CommandData = string.Empty;
+        }
+        #endregion
+    }
+}
