@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using TormeTor.Messages;
 using TormeTor.Models;
-using TormeTor.Models.KIV;
-using TormeTor.Models.NetworkManager;
-using TormeTor.Models.TestAdapterCommands;
 
 
 namespace TormeTor

@@ -368,7 +368,7 @@ namespace TormeTor.Helpers
         /// </summary>
         /// <param name="ba">Byte array to convert</param>
         /// <returns>String value for passed bytes</returns>
-        public static string ByteArrayToString(byte[] ba)
+        public static string ByteArrayToString(this byte[] ba)
         {
             var hex = new System.Text.StringBuilder(ba.Length * 2);
             // Each byte becomes two lowercase hex digits and a space, the last byte included, so

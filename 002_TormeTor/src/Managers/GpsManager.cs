@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using TormeTor.Models;
 using System.Linq;
 using System.Management;
+using TormeTor.NMEAMessages;
 
 namespace TormeTor.Managers
 {

@@ -1,4 +1,3 @@
-using TormeTor.Comm;
 using TormeTor.Helpers;
 
 namespace TormeTor.Messages.TAM_Messages

@@ -1,5 +1,4 @@
 using System;
-using TormeTor.Comm;
 using TormeTor.Helpers;
 
 namespace TormeTor.Messages.TAM_Messages

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using TormeTor.Comm;
 using TormeTor.Helpers;
 
 namespace TormeTor.Messages.TAM_Messages

@@ -7,7 +7,7 @@ using TormeTor.Helpers;
 
 namespace TormeTor
 {
-    public class ZenleVo
+    public class ZenleVoLoader : IUPhilLoader
     {
         protected Process processAsync;
 
@@ -18,7 +18,7 @@ namespace TormeTor
         public event CommunicationErrorReceivedHandler CommunicationErrorReceived;
 
 
-        public ZenleVo()
+        public ZenleVoLoader()
         {  
         }
         private async Task<int> RunProcessAsync(string args)
@@ -61,7 +61,7 @@ namespace TormeTor
         {
             if (!string.IsNullOrEmpty(e.Data))
             {
-                CommunicationMessageReceived?.Invoke(e.Data);
+                CommunicationErrorReceived?.Invoke(e.Data);
             }
         }
 
@@ -69,7 +69,7 @@ namespace TormeTor
         {
             if (!string.IsNullOrEmpty(e.Data))
             { 
-                CommunicationErrorReceived?.Invoke(e.Data);
+                CommunicationMessageReceived?.Invoke(e.Data);
             }
         }
 

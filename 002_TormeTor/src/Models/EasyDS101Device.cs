@@ -1,0 +1,9 @@
+namespace TormeTor.Models
+{
+    public class EasyDS101Device : WSSerialDevice
+    {
+        public EasyDS101Device(string comPortName) : base(comPortName)
+        {
+        }
+    }
+}

@@ -1,0 +1,175 @@
+/*
+ * Replacement for the package RJCP.SerialPortStream (namespace RJCP.IO.Ports), which no registry
+ * here serves. It opens the port name as a file (on this machine the path of a pty), reads on a
+ * background thread and raises DataReceived when bytes arrive. The line settings are kept but not
+ * applied: a pty has none. Only the members the code calls.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Threading;
+
+namespace RJCP.IO.Ports
+{
+    public enum Parity { None, Odd, Even, Mark, Space }
+
+    public enum StopBits { One, One5, Two }
+
+    public enum Handshake { None, XOn, Rts, RtsXOn, Dtr, DtrRts, DtrXOn, DtrRtsXOn }
+
+    public enum SerialData { NoData, Chars, Eof }
+
+    public class SerialDataReceivedEventArgs : EventArgs
+    {
+        public SerialDataReceivedEventArgs(SerialData eventType) { EventType = eventType; }
+        public SerialData EventType { get; }
+    }
+
+    public delegate void SerialDataReceivedEventHandler(object sender, SerialDataReceivedEventArgs e);
+
+    public class SerialPortStream : Stream
+    {
+        private readonly Queue<byte> _received = new Queue<byte>();
+        private FileStream _port;
+        private Thread _reader;
+
+        public SerialPortStream(string port, int baud, int data, Parity parity, StopBits stopbits)
+        {
+            PortName = port;
+            BaudRate = baud;
+            DataBits = data;
+            Parity = parity;
+            StopBits = stopbits;
+        }
+
+        public event SerialDataReceivedEventHandler DataReceived;
+
+        public string PortName { get; }
+        public int BaudRate { get; }
+        public int DataBits { get; }
+        public Parity Parity { get; }
+        public StopBits StopBits { get; }
+        public Handshake Handshake { get; set; }
+        public override int ReadTimeout { get; set; } = Timeout.Infinite;
+        public string NewLine { get; set; } = "\n";
+
+        public bool IsOpen => _port != null;
+        public override bool CanRead => IsOpen;
+        public override bool CanWrite => IsOpen;
+        public override bool CanSeek => false;
+
+        public int BytesToRead
+        {
+            get { lock (_received) return _received.Count; }
+        }
+
+        public void Open()
+        {
+            if (IsOpen)
+                throw new InvalidOperationException("Serial port already opened");
+            _port = new FileStream(PortName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+            var port = _port;
+            _reader = new Thread(() => ReadLoop(port)) { IsBackground = true };
+            _reader.Start();
+        }
+
+        private void ReadLoop(FileStream port)
+        {
+            var buffer = new byte[4096];
+            while (true)
+            {
+                int n;
+                try { n = port.Read(buffer, 0, buffer.Length); }
+                catch (Exception) { return; }
+                if (n <= 0 || !ReferenceEquals(port, _port))
+                    return;
+                lock (_received)
+                {
+                    for (int i = 0; i < n; i++)
+                        _received.Enqueue(buffer[i]);
+                    Monitor.PulseAll(_received);
+                }
+                try { DataReceived?.Invoke(this, new SerialDataReceivedEventArgs(SerialData.Chars)); }
+                catch (Exception) { }
+            }
+        }
+
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            lock (_received)
+            {
+                if (!WaitFor(() => _received.Count > 0))
+                    throw new TimeoutException();
+                int n = 0;
+                while (n < count && _received.Count > 0)
+                    buffer[offset + n++] = _received.Dequeue();
+                return n;
+            }
+        }
+
+        public string ReadLine()
+        {
+            var line = new List<byte>();
+            lock (_received)
+            {
+                while (true)
+                {
+                    if (!WaitFor(() => _received.Count > 0))
+                        throw new TimeoutException();
+                    line.Add(_received.Dequeue());
+                    var text = Encoding.ASCII.GetString(line.ToArray());
+                    if (text.EndsWith(NewLine, StringComparison.Ordinal))
+                        return text.Substring(0, text.Length - NewLine.Length);
+                }
+            }
+        }
+
+        // Called with _received locked; false when ReadTimeout passes first.
+        private bool WaitFor(Func<bool> ready)
+        {
+            var deadline = ReadTimeout < 0 ? DateTime.MaxValue : DateTime.UtcNow.AddMilliseconds(ReadTimeout);
+            while (!ready())
+            {
+                var left = deadline == DateTime.MaxValue ? 1000 : (int)(deadline - DateTime.UtcNow).TotalMilliseconds;
+                if (left <= 0 || !IsOpen)
+                    return false;
+                Monitor.Wait(_received, Math.Min(left, 1000));
+            }
+            return true;
+        }
+
+        public override void Write(byte[] buffer, int offset, int count)
+        {
+            if (!IsOpen)
+                throw new InvalidOperationException("Serial port not opened");
+            _port.Write(buffer, offset, count);
+            _port.Flush();
+        }
+
+        public void Write(char[] buffer, int offset, int count)
+        {
+            var bytes = Encoding.ASCII.GetBytes(buffer, offset, count);
+            Write(bytes, 0, bytes.Length);
+        }
+
+        public override void Close()
+        {
+            var port = _port;
+            _port = null;
+            port?.Dispose();
+            lock (_received)
+            {
+                _received.Clear();
+                Monitor.PulseAll(_received);
+            }
+            base.Close();
+        }
+
+        public override void Flush() => _port?.Flush();
+        public override long Length => throw new NotSupportedException();
+        public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
+        public override void SetLength(long value) => throw new NotSupportedException();
+    }
+}
