@@ -74,8 +74,8 @@ namespace Tests
 
         // A USB serial device: its Plug and Play entity and its serial port.
         public static string UsbSerial(string port, string pid, string description = "USB Serial Device") =>
-            $"Win32_PnPEntity|Name={description} ({port})|Description={description}|Caption={description} ({port})|Manufacturer=Maker|PNPDeviceID=USB\\VID_08A9&{pid}\\1|DeviceID=USB\\VID_08A9&{pid}\\1|Status=OK\n" +
-            $"Win32_SerialPort|DeviceID={port}|Caption={description} ({port})|PNPDeviceID=USB\\VID_08A9&{pid}\\1\n";
+            $"Win32_PnPEntity|Name={description} ({port})|Description={description}|Caption={description} ({port})|Manufacturer=Microsoft|PNPDeviceID=USB\\VID_08A9&{pid}\\1|DeviceID=USB\\VID_08A9&{pid}\\1|Status=OK\n" +
+            $"Win32_SerialPort|DeviceID={port}|Name={description} ({port})|Caption={description} ({port})|PNPDeviceID=USB\\VID_08A9&{pid}\\1\n";
 
         public void Add(string lines) => System.IO.File.AppendAllText(File, lines);
 

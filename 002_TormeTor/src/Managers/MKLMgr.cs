@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Management;
+using TormeTor.Messages.MKL_Messages;
 using TormeTor.Models;
 
 namespace TormeTor.Managers
@@ -23,6 +24,16 @@ namespace TormeTor.Managers
             DiscoverMKLDevices();
             RegisterManagementEventWatcherForSerialDeviceInsertion();
             RegisterManagementEventWatcherForSerialDeviceRemoved();
+
+            if (MklMessages.MklMessageDefinitions.Count == 0)
+            {
+                MklMessages.SetupMklMessageDefinitions();
+                MklMessages.SetupMklMessageList();
+            }
+            if (MklMessages.MklFillModeDefinitions.Count == 0)
+            {
+                MklMessages.SetupMklFillModeDefinitions();
+            }
         }
         #endregion
 
