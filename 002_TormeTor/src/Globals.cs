@@ -307,8 +307,8 @@ namespace TormeTor
 
         public static void SetupKIVTestAdapterInfoCommands()
         {
-            KIVTestAdapterInfoRequest = new CommandMsg() { Name = "Get KIV TestAdapter Info Request", CommandValue = 0x56, CommandData = string.Empty, CommandRouting = 238, Source = "Host", Destination = "Crypto" };
-            KIVTestAdapterInfoResponse = new CommandMsg() { Name = "Get KIV TestAdapter Info Response", CommandValue = 0x57, CommandData = string.Empty, CommandRouting = 238, Source = "Crypto", Destination = "Host" };
+            KIVTestAdapterInfoRequest = new CommandMsg() { Name = "Get KIV TestAdapter Info Request", CommandValue = 0x56, CommandRouting = 238, CommandData = string.Empty, Source = "Host", Destination = "Crypto" };
+            KIVTestAdapterInfoResponse = new CommandMsg() { Name = "Get KIV TestAdapter Info Response", CommandValue = 0x57, CommandRouting = 238, CommandData = string.Empty, Source = "Crypto", Destination = "Host" };
 
 
         }

@@ -32,7 +32,6 @@ namespace RJCP.IO.Ports
     {
         private readonly Queue<byte> _received = new Queue<byte>();
         private FileStream _port;
-        private Thread _reader;
 
         public SerialPortStream(string port, int baud, int data, Parity parity, StopBits stopbits)
         {
@@ -64,35 +63,67 @@ namespace RJCP.IO.Ports
             get { lock (_received) return _received.Count; }
         }
 
+        // One reader a port path for the life of the process: a thread blocked in read() on a
+        // closed file would take the next bytes, so the file stays open and what arrives goes to
+        // the stream that has the port open, or is dropped while none has.
+        private static readonly Dictionary<string, FileStream> Files = new Dictionary<string, FileStream>();
+        private static readonly Dictionary<string, SerialPortStream> Owners = new Dictionary<string, SerialPortStream>();
+
         public void Open()
         {
             if (IsOpen)
                 throw new InvalidOperationException("Serial port already opened");
-            _port = new FileStream(PortName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
-            var port = _port;
-            _reader = new Thread(() => ReadLoop(port)) { IsBackground = true };
-            _reader.Start();
+            lock (Files)
+            {
+                if (Owners.ContainsKey(PortName))
+                    throw new UnauthorizedAccessException("Access to the port '" + PortName + "' is denied.");
+                if (!Files.TryGetValue(PortName, out var file))
+                {
+                    file = new FileStream(PortName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+                    Files[PortName] = file;
+                    new Thread(() => ReadLoop(PortName, file)) { IsBackground = true }.Start();
+                }
+                _port = file;
+                Owners[PortName] = this;
+            }
         }
 
-        private void ReadLoop(FileStream port)
+        private static void ReadLoop(string path, FileStream file)
         {
             var buffer = new byte[4096];
             while (true)
             {
                 int n;
-                try { n = port.Read(buffer, 0, buffer.Length); }
-                catch (Exception) { return; }
-                if (n <= 0 || !ReferenceEquals(port, _port))
-                    return;
-                lock (_received)
+                try { n = file.Read(buffer, 0, buffer.Length); }
+                catch (Exception) { n = 0; }
+                if (n <= 0)
                 {
-                    for (int i = 0; i < n; i++)
-                        _received.Enqueue(buffer[i]);
-                    Monitor.PulseAll(_received);
+                    lock (Files)
+                    {
+                        Files.Remove(path);
+                        if (Owners.TryGetValue(path, out var last))
+                            last._port = null;
+                        Owners.Remove(path);
+                    }
+                    return;
                 }
-                try { DataReceived?.Invoke(this, new SerialDataReceivedEventArgs(SerialData.Chars)); }
-                catch (Exception) { }
+                SerialPortStream owner;
+                lock (Files)
+                    Owners.TryGetValue(path, out owner);
+                owner?.Receive(buffer, n);
             }
+        }
+
+        private void Receive(byte[] buffer, int n)
+        {
+            lock (_received)
+            {
+                for (int i = 0; i < n; i++)
+                    _received.Enqueue(buffer[i]);
+                Monitor.PulseAll(_received);
+            }
+            try { DataReceived?.Invoke(this, new SerialDataReceivedEventArgs(SerialData.Chars)); }
+            catch (Exception) { }
         }
 
         public override int Read(byte[] buffer, int offset, int count)
@@ -155,9 +186,12 @@ namespace RJCP.IO.Ports
 
         public override void Close()
         {
-            var port = _port;
-            _port = null;
-            port?.Dispose();
+            lock (Files)
+            {
+                if (_port != null && Owners.TryGetValue(PortName, out var owner) && owner == this)
+                    Owners.Remove(PortName);
+                _port = null;
+            }
             lock (_received)
             {
                 _received.Clear();

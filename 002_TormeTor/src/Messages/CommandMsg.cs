@@ -311,6 +311,7 @@ namespace TormeTor.Messages
             Destination = ci.Destination;
             Info = ci.Info;
             TimeDelta = ci.TimeDelta;
+            Array.Copy(ci.commandBuffer, commandBuffer, commandBuffer.Length);
         }
 
         public CommandMsg(byte[] buffer)

@@ -248,11 +248,11 @@ namespace TormeTor.Messages
 
 			byte tempByte = (byte)(Crc32 & 0x000000FF);
 			commandBuffer.Add(tempByte);
-			tempByte = (byte)(Crc32 >> 24);
+			tempByte = (byte)(Crc32 >> 8);
 			commandBuffer.Add(tempByte);
 			tempByte = (byte)(Crc32 >> 16);
 			commandBuffer.Add(tempByte);
-			tempByte = (byte)(Crc32 >> 8);
+			tempByte = (byte)(Crc32 >> 24);
 			commandBuffer.Add(tempByte);
 		}
 		#endregion

@@ -30,13 +30,13 @@ namespace TormeTor.Models
             TACommands.Add(new CommandMsg(0x00) { Name = "Zeroize", CommandValue = 0x43, CommandRouting = 0x10, Source = "Host", Destination = "Crypto", CommandData = string.Empty });
             TACommands.Add(new CommandMsg(0x00) { Name = "Reset Crypto", CommandValue = 0x46, CommandRouting = 0x10, Source = "Host", Destination = "Crypto", CommandData = string.Empty });
             TACommands.Add(new CommandMsg(0x00) { Name = "Set Test Adapter Outputs", CommandValue = 0xE2, CommandRouting = 0xEE, Source = "Host", Destination = "Crypto", CommandData = string.Empty });
-            TACommands.Add(new CommandMsg(0x00) { Name = "Power Zeroize Pulse", CommandValue = 0xE5, CommandRouting = 0xEE, Source = "Host", Destination = "Crypto", CommandData = "00 28" });
-            TACommands.Add(new CommandMsg(0x00) { Name = "Power Up With Zeroize Pulse", CommandValue = 0xE7, CommandRouting = 0xEE, Source = "Host", Destination = "Crypto", CommandData = "00 00 00 00 00 00" });
-            TACommands.Add(new CommandMsg(0x00) { Name = "Load Test Loop", CommandValue = 0xE8, CommandRouting = 0xEE, Source = "Host", Destination = "Crypto", CommandData = "00 00 00 00 00 00" });
+            TACommands.Add(new CommandMsg(0x02) { Name = "Power Zeroize Pulse", CommandValue = 0xE5, CommandRouting = 0xEE, Source = "Host", Destination = "Crypto", CommandData = "00 28" });
+            TACommands.Add(new CommandMsg(0x06) { Name = "Power Up With Zeroize Pulse", CommandValue = 0xE7, CommandRouting = 0xEE, Source = "Host", Destination = "Crypto", CommandData = "00 00 00 00 00 00" });
+            TACommands.Add(new CommandMsg(0x06) { Name = "Load Test Loop", CommandValue = 0xE8, CommandRouting = 0xEE, Source = "Host", Destination = "Crypto", CommandData = "00 00 00 00 00 00" });
             TACommands.Add(new CommandMsg(0x00) { Name = "User Defined Message", CommandValue = 0xF0, CommandRouting = 0x20, Source = "Host", Destination = "Crypto", CommandData = string.Empty });
             TACommands.Add(new CommandMsg(0x00) { Name = "Key Rollover", CommandValue = 0x40, CommandRouting = 0x10, Source = "Host", Destination = "Crypto", CommandData = string.Empty });
             TACommands.Add(new CommandMsg(0x00) { Name = "Run IBIT", CommandValue = 0x44, CommandRouting = 0x30, Source = "Host", Destination = "Crypto", CommandData = string.Empty });
-            TACommands.Add(new CommandMsg(0x00) { Name = "PG Interrogation Encrypt", CommandValue = 0x00, CommandRouting = 0x10, Source = "Host", Destination = "Crypto", CommandData = "02 1D 70 00" });
+            TACommands.Add(new CommandMsg(0x04) { Name = "PG Interrogation Encrypt", CommandValue = 0x00, CommandRouting = 0x10, Source = "Host", Destination = "Crypto", CommandData = "02 1D 70 00" });
             TACommands.Add(new CommandMsg(0x00) { Name = "Get IBIT Results", CommandValue = 0x63, CommandRouting = 0x20, Source = "Host", Destination = "Crypto", CommandData = string.Empty });
             TACommands.Add(new CommandMsg(0x00) { Name = "Reply Decrypt", CommandValue = 0x0A, CommandRouting = 0x10, Source = "Host", Destination = "Crypto", CommandData = "00 00 00 00 00 00", PayloadLength = 6, MaxPayloadLength = 6 });
 

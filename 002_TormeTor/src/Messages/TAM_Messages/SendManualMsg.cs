@@ -15,8 +15,8 @@ namespace TormeTor.Messages.TAM_Messages
             Source = "Host";
             Destination = "Crypto";
             MaxPayloadLength = 0x00;
-            CommandData = string.Empty;
             Crc16 = 0x04 * 256 + 0x57;
+            CommandData = string.Empty;
         }
     }
 }

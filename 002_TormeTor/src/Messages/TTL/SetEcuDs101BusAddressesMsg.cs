@@ -73,7 +73,7 @@ namespace TormeTor.Messages.TTL
             string stringData = string.Empty;
             foreach (var addr in _ecuAddresses)
             {
-                stringData += $"{addr.Value} ";
+                stringData += $"{addr.Value:X2} ";
             }
             this.CommandData = stringData.Trim();
         }

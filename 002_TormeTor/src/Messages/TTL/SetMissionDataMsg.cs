@@ -6,24 +6,24 @@ namespace TormeTor.Messages.TTL
     /// <summary>
     /// Set Mission Data Message 
     /// </summary>
-    public class SetMissionDataMsg : MessageBase
+    public class SetMissionDataMsg : TtlMessageBase
     {
         /// <summary>
         /// Specify how many ECUs can respond per mission in TS-ISI9178 AIS-Data
         /// </summary>
-        public UInt16 MissionDataField1 { get; set; }
+        public UInt16 MissionDataField1 { get { return _missionDataField1; } set { _missionDataField1 = value; ProcessData(); } }
         /// <summary>
         /// Specify how many times the ECU should transmit within a mission in TS-ISI9178 AIS-Data
         /// </summary>
-        public UInt16 MissionDataField2 { get; set; }
+        public UInt16 MissionDataField2 { get { return _missionDataField2; } set { _missionDataField2 = value; ProcessData(); } }
         /// <summary>
         /// Future Use Reserved Field
         /// </summary>
-        public UInt16 MissionDataField3 { get; set; }
+        public UInt16 MissionDataField3 { get { return _missionDataField3; } set { _missionDataField3 = value; ProcessData(); } }
         /// <summary>
         /// Toggle variable to enable transmission of the TS-ISI9178 AIS-Data message
         /// </summary>
-        public Boolean MissionDataTransmissionEnable { get; set; }
+        public Boolean MissionDataTransmissionEnable { get { return _missionDataTransmissionEnable; } set { _missionDataTransmissionEnable = value; ProcessData(); } }
 
         /// <summary>
         /// Construct Message
@@ -34,6 +34,11 @@ namespace TormeTor.Messages.TTL
             this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
             ProcessData();
         }
+        private UInt16 _missionDataField1;
+        private UInt16 _missionDataField2;
+        private UInt16 _missionDataField3;
+        private Boolean _missionDataTransmissionEnable;
+
         #region Private Functions
         private void ProcessData()
         {
