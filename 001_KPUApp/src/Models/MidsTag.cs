@@ -751,7 +751,7 @@ namespace KPUApp.Models
             int val;
             string ret = string.Empty;
 
-            val = TagInfo.BitsRight2Int(buffer, numBits, startIndx);
+            val = BitsRight2Int(buffer, numBits, startIndx);
 
             for (int i = 0; i < GapszMidsJTRSKeyFuncEnums.Count<int>(); i++)
             {
@@ -770,7 +770,7 @@ namespace KPUApp.Models
             int val;
             string ret = string.Empty;
 
-            val = TagInfo.BitsRight2Int(buffer, numBits, startIndx);
+            val = BitsRight2Int(buffer, numBits, startIndx);
 
             for (int i = 0; i < GapszMidsJTRSClassificationEnums.Count<int>(); i++)
             {
@@ -789,7 +789,7 @@ namespace KPUApp.Models
             int val;
             string ret = string.Empty;
 
-            val = TagInfo.Bytes2Int(buffer, numBytes, startIndx);
+            val = Bytes2Int(buffer, numBytes, startIndx);
 
             for (int i = 0; i < GapszMidsJTRSCompartmentEnums.Count<int>(); i++)
             {
@@ -823,7 +823,7 @@ namespace KPUApp.Models
             int val;
             string ret = string.Empty;
 
-            val = TagInfo.Bytes2Int(buffer, numBytes, startIndx);
+            val = Bytes2Int(buffer, numBytes, startIndx);
 
             for (int i = 0; i < GapszMidsJTRSCISAffAlgorithmEnums.Count<int>(); i++)
             {
@@ -841,7 +841,7 @@ namespace KPUApp.Models
             int val;
             string ret = string.Empty;
 
-            val = TagInfo.Bytes2Int(buffer, numBytes, startIndx);
+            val = Bytes2Int(buffer, numBytes, startIndx);
 
             for (int i = 0; i < GapszMidsJTRSWaveformAffEnums.Count<int>(); i++)
             {
@@ -860,7 +860,7 @@ namespace KPUApp.Models
             string retval;
             double newdate;
 
-            newdate = TagInfo.Bytes2Int64(buffer, numBytes, startIndx);
+            newdate = Bytes2Int64(buffer, numBytes, startIndx);
 
             if (0 == newdate)
             {
@@ -885,7 +885,7 @@ namespace KPUApp.Models
             int val;
             string ret = string.Empty;
 
-            val = TagInfo.BitsLeft2Int(buffer, numBits, startIndx);
+            val = BitsLeft2Int(buffer, numBits, startIndx);
 
             for (int i = 0; i < (int)MidsJTRSKeyEffCryptoPeriodEnum.enMidsJTRSKeyEffCryptoPeriodCount; i++)
             {
@@ -903,7 +903,7 @@ namespace KPUApp.Models
         {
             int val;
             string ret = string.Empty;
-            val = TagInfo.BitsRight2Int(buffer, numBits, startIndx);
+            val = BitsRight2Int(buffer, numBits, startIndx);
 
             for (int i = 0; i < (int)MidsJTRSKeyEffControlMethodEnum.enMidsJTRSKeyEffControlMethodCount; i++)
             {
@@ -922,7 +922,7 @@ namespace KPUApp.Models
             int val;
             string ret = string.Empty;
 
-            val = TagInfo.BitsLeft2Int(buffer, numBits, startIndx);
+            val = BitsLeft2Int(buffer, numBits, startIndx);
 
             for (int i = 0; i < (int)MidsJTRSUpdateMethodEnum.enMidsJTRSUpdateMethodCount; i++)
             {
@@ -941,7 +941,7 @@ namespace KPUApp.Models
             int val;
             string ret = string.Empty;
 
-            val = TagInfo.BitsRight2Int(buffer, numBits, startIndx);
+            val = BitsRight2Int(buffer, numBits, startIndx);
 
             for (int i = 0; i < (int)MidsJTRSUpdateRuleEnum.enMidsJTRSUpdateRuleCount; i++)
             {

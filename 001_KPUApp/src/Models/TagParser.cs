@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Documents;
 using KPUApp.Helpers;
-using KPUApp.Properties;
 
 namespace KPUApp.Models
 {

@@ -2064,7 +2064,8 @@ namespace KPUApp.ViewModels
 
         private void ClearFileDirectory()
         {
-            FileDirectory = string.Empty;
+            fileDirectory = string.Empty;
+            RaisePropertyChanged(nameof(FileDirectory));
         }
 
         private void BrowseFor8727InputFile()
@@ -2831,7 +2832,7 @@ namespace KPUApp.ViewModels
                         {
                             foreach (var ea in this.EquipmentList)
                             {
-                                if (0 == string.Compare(ea.EquipmentName, value, true))
+                                if (0 == string.Compare(ea.EquipmentId.ToString(), value, true))
                                 {
                                     this.SelectedEquipment = ea;
                                     break;

@@ -1,0 +1,10 @@
+namespace KSRApp.Views
+{
+    public partial class BinaryViewer
+    {
+        public BinaryViewer()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace KPUApp.Views
+{
+    public partial class ParseResultView
+    {
+        public ParseResultView()
+        {
+            InitializeComponent();
+        }
+    }
+}
