@@ -15,12 +15,15 @@ namespace Tests
         private const string Gga = "$GPGGA,123519.50,4807.038,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,*47\r\n";
         private const string Rmc = "$GPRMC,123520,A,4807.038,S,01131.000,W,022.4,084.4,230394,003.1,W*6A\r\n";
 
-        // Plays a GPS: writes sentences to the peer until stopped.
+        // Plays a GPS: writes sentences to the peer until stopped, each in two pieces as USB serial
+        // delivers them, so a handler waiting for the rest of a line must not block the reader.
         private static Task Play(Pty gps, Func<bool> stop, string sentences) => Task.Run(() =>
         {
             while (!stop())
             {
-                gps.Write(sentences);
+                gps.Write(sentences.Substring(0, 20));
+                Thread.Sleep(50);
+                gps.Write(sentences.Substring(20));
                 Thread.Sleep(100);
             }
         });

@@ -1,8 +1,10 @@
 /*
  * Replacement for the package RJCP.SerialPortStream (namespace RJCP.IO.Ports), which no registry
- * here serves. It opens the port name as a file (on this machine the path of a pty), reads on a
- * background thread and raises DataReceived when bytes arrive. The line settings are kept but not
- * applied: a pty has none. Only the members the code calls.
+ * here serves. It opens the port name as a file (on this machine the path of a pty) and reads it on
+ * a background thread that only fills the stream's buffer; DataReceived is raised from another
+ * thread, one event at a time a stream, so a handler waiting in ReadLine or Read for the rest of a
+ * line is fed. The line settings are kept but not applied: a pty has none. Only the members the
+ * code calls.
  */
 using System;
 using System.Collections.Generic;
@@ -121,9 +123,33 @@ namespace RJCP.IO.Ports
                 for (int i = 0; i < n; i++)
                     _received.Enqueue(buffer[i]);
                 Monitor.PulseAll(_received);
+                _eventPending = true;
+                if (_eventRunning)
+                    return;
+                _eventRunning = true;
             }
-            try { DataReceived?.Invoke(this, new SerialDataReceivedEventArgs(SerialData.Chars)); }
-            catch (Exception) { }
+            new Thread(RaiseEvents) { IsBackground = true }.Start();
+        }
+
+        private bool _eventPending, _eventRunning;
+
+        // The event thread: raises DataReceived until no bytes arrived since the last one.
+        private void RaiseEvents()
+        {
+            while (true)
+            {
+                lock (_received)
+                {
+                    if (!_eventPending)
+                    {
+                        _eventRunning = false;
+                        return;
+                    }
+                    _eventPending = false;
+                }
+                try { DataReceived?.Invoke(this, new SerialDataReceivedEventArgs(SerialData.Chars)); }
+                catch (Exception) { }
+            }
         }
 
         public override int Read(byte[] buffer, int offset, int count)
