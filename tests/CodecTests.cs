@@ -139,6 +139,26 @@ namespace Tests
             var corrupt = baudIs.CommandBuffer;
             corrupt[corrupt.Length - 1] ^= 0x01;
             Assert.True(new FillEventBaudIsMsg(corrupt).CRCError);
+            corrupt = baudIs.CommandBuffer;
+            corrupt[corrupt.Length - 5] ^= 0x01;
+            Assert.True(new FillEventBaudIsMsg(corrupt).CRCError);
+
+            // The CRC-32 covers every byte before it.
+            var transfer = new FillTransferRequestMsg(new byte[] { 1, 2, 3 }).CommandBuffer;
+            Assert.Equal(new byte[] { 0x7E, 0, 0, 0x67, 0, 4, 0, 3, 3, 2, 1 }, transfer.Take(11));
+            Assert.Equal(System.IO.Hashing.Crc32.Hash(transfer.Take(11).ToArray()), transfer.Skip(11));
+        }
+
+        [Fact]
+        public void Tam_requests_go_out_as_the_other_side_reads_them()
+        {
+            var request = new PGInterrogationEncryptRequestMsg(5, 0x1234);
+            var decoded = new PGInterrogationEncryptRequestMsg(request.CommandBuffer);
+            Assert.False(decoded.CRCError);
+            Assert.Equal(5, decoded.Format);
+            Assert.Equal(0x1234, decoded.CVI);
+
+            Assert.Equal(new byte[] { 0xEE, 0xEA, 0x00, 0x9F, 0xCB }, new GetFirmwareVersionRequestMsg().CommandBuffer.Take(5));
         }
 
         [Fact]

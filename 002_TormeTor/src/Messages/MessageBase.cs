@@ -243,7 +243,7 @@ namespace TormeTor.Messages
 		{
 			PopulateCommandBuffer();
 			Crc crc32 = CrcAlgorithm.CreateCrc32();
-			crc32.Append(commandBuffer.ToArray(), 0, PayloadLength + 6);
+			crc32.Append(commandBuffer.ToArray(), 0, PayloadLength + 7);
 			Crc32 = Convert.ToUInt32(crc32.ToUInt64());
 
 			byte tempByte = (byte)(Crc32 & 0x000000FF);

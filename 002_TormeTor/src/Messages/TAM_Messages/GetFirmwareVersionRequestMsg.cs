@@ -5,6 +5,7 @@ namespace TormeTor.Messages.TAM_Messages
         public GetFirmwareVersionRequestMsg() : base(0x00)
         {
             CommandValue = 0xEA;
+            CommandRouting = 0xEE;
             Name = Globals.CommandMessages[0xEA];
             PayloadLength = 0;
             CommandData = string.Empty;

@@ -78,7 +78,7 @@ namespace TormeTor.Messages.TAM_Messages
             bits.Set(6, Utilities.GetBit(byte1, 6));
             bits.Set(7, Utilities.GetBit(byte1, 5));
 
-            var data1 = Utilities.ConvertToByte(bits);
+            var data1 = Utilities.GetByte(bits);
 
             bits.SetAll(false);
             bits.Set(0, Utilities.GetBit(byte1, 4));
@@ -91,7 +91,7 @@ namespace TormeTor.Messages.TAM_Messages
             bits.Set(6, Utilities.GetBit(byte2, 6));
             bits.Set(7, Utilities.GetBit(byte2, 5));
 
-            var data2 = Utilities.ConvertToByte(bits);
+            var data2 = Utilities.GetByte(bits);
 
             bits.SetAll(false);
 
@@ -100,7 +100,7 @@ namespace TormeTor.Messages.TAM_Messages
             bits.Set(2, Utilities.GetBit(byte2, 2));
             bits.Set(3, Utilities.GetBit(byte2, 1));
             
-            var data3 = Utilities.ConvertToByte(bits);
+            var data3 = Utilities.GetByte(bits);
 
             CommandData = string.Format("{0:X2} {1:X2} {2:X2} {3:X2}", data1, data2, data3, byte3);
 

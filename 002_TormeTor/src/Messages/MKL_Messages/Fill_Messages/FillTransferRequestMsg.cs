@@ -27,30 +27,30 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
         public FillTransferRequestMsg()
             : base(0)
         {
+            InitializeVariables();
             DataLength = 0;
             Data = new byte[0];
-            InitializeVariables();
         }
 
         public FillTransferRequestMsg(byte[] data)
             : base(0)
         {
+            InitializeVariables();
             Data = data;
             DataLength = (byte)Data.Length;
-            InitializeVariables();
         }
 
         public void SetCommandData()
         {
             var transferData = Data.Reverse().ToArray();
-            CommandData = $"{transferData.Length:X2} ";
+            var commandData = $"{transferData.Length:X2} ";
 
             foreach (var d in transferData)
             {
-                CommandData += $"{d:X2} ";
+                commandData += $"{d:X2} ";
             }
 
-            CommandData = CommandData.Trim();
+            CommandData = commandData.Trim();
         }
 
         private void InitializeVariables()
