@@ -1754,7 +1754,11 @@ namespace KPUApp.ViewModels
             CommandManager.InvalidateRequerySuggested();
             UIServices.SetBusyState();
 
-            if (!ParseTag()) return;
+            if (!ParseTag())
+            {
+                CanExecute = true;
+                return;
+            }
 
             try
             {
@@ -2229,10 +2233,10 @@ namespace KPUApp.ViewModels
                 this.OutputKeySegFile = string.Empty;
                 this.OutputSerialPortFile = string.Empty;
 
-                this.OutputParsedFile = this.OutputParsedFile + key.ToString() + "Parsed.txt";
-                this.OutputKeyTagFile = this.OutputKeyTagFile + key.ToString() + "8727.bin";
-                this.OutputKeySegFile = this.OutputKeySegFile + key.ToString() + "KeySeg.bin";
-                this.OutputSerialPortFile = this.OutputSerialPortFile + key.ToString() + "SerialPort.bin";
+                this.OutputParsedFile = this.OutputParsedFile + OutputBaseFileName + "Parsed.txt";
+                this.OutputKeyTagFile = this.OutputKeyTagFile + OutputBaseFileName + "8727.bin";
+                this.OutputKeySegFile = this.OutputKeySegFile + OutputBaseFileName + "KeySeg.bin";
+                this.OutputSerialPortFile = this.OutputSerialPortFile + OutputBaseFileName + "SerialPort.bin";
             }
             catch (Exception ex)
             {
@@ -2403,7 +2407,7 @@ namespace KPUApp.ViewModels
                     hasQuotes = true;
                     foreach (string item in stringsInQuotes)
                     {
-                        temp = temp.Replace(item, item.Replace(' ', '_'));
+                        temp = temp.Replace(item, item.Replace(' ', '\0'));
                     }
                 }
 
@@ -2420,7 +2424,7 @@ namespace KPUApp.ViewModels
                         {
                             s = s.TrimStart('\"');
                             s = s.TrimEnd('\"');
-                            s = s.Replace('_', ' ');
+                            s = s.Replace('\0', ' ');
                             words[x] = s;
                         }
                     }
