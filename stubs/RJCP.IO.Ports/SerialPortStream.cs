@@ -34,6 +34,7 @@ namespace RJCP.IO.Ports
     {
         private readonly Queue<byte> _received = new Queue<byte>();
         private FileStream _port;
+        private bool _eventPending, _eventRunning;
 
         public SerialPortStream(string port, int baud, int data, Parity parity, StopBits stopbits)
         {
@@ -130,8 +131,6 @@ namespace RJCP.IO.Ports
             }
             new Thread(RaiseEvents) { IsBackground = true }.Start();
         }
-
-        private bool _eventPending, _eventRunning;
 
         // The event thread: raises DataReceived until no bytes arrived since the last one.
         private void RaiseEvents()
