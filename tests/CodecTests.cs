@@ -60,13 +60,15 @@ namespace Tests
                 device.StatusMessageReceived += m => received.Add(m);
                 device.OpenCommunications();
 
-                pty.Write(new byte[] { 0x00, 0x7E, 0x10, 0x02, 0x00, 0x34, 0x12 });
-                for (int i = 0; i < 30 && received.Count == 0; i++)
+                pty.Write(new byte[] { 0x00, 0x7E, 0x10, 0x02, 0x00, 0x34, 0x12, 0x7E, 0x13, 0x02, 0x00, 0x00, 0x01 });
+                for (int i = 0; i < 30 && received.Count < 2; i++)
                     Thread.Sleep(100);
-                var status = Assert.Single(received);
+                Assert.Equal(2, received.Count);
+                var status = received[0];
                 Assert.Equal(0x10, status.MessageId);
                 Assert.Equal(0x34, status.PayloadLsb);
                 Assert.Equal(0x12, status.PayloadMsb);
+                Assert.Equal("Invalid Message", received[1].AlertIdAsString);
             }
         }
 
@@ -92,6 +94,7 @@ namespace Tests
                 Assert.Equal(time, sent.Datetime);
             }
             Assert.Equal(@"AT\03320FF\rAT\0332100\rAT\0332210\r", ZenleVoMessageHelper.LedColorCommand(255, 0, 16));
+            Assert.EndsWith(@"\r", ZenleVoMessageHelper.Ds101GetCts);
         }
 
         [Fact]
@@ -119,12 +122,18 @@ namespace Tests
             frame[3] ^= 0xFF;
             Assert.True(new CommandMsg(frame).CRCError);
             Assert.True(new CommandMsg(new byte[] { 0x20, 0x70, 9, 1 }).CRCError);
+
+            // Spaces around the hex bytes add no payload; no data at all is an empty payload.
+            var spaced = new CommandMsg(2) { CommandRouting = 0x20, CommandValue = 0x70, CommandData = "01  02 " };
+            Assert.Equal(TestAdapterDeviceTests.Frame(0x20, 0x70, 1, 2), spaced.CommandBuffer.Take(spaced.CommandSize));
+            Assert.Equal(5, new CommandMsg(0) { CommandValue = 0x70, CommandData = null }.CommandSize);
         }
 
         [Fact]
         public void Mkl_fill_messages_build_and_decode_with_their_crc()
         {
             new MKLMgr();
+            Assert.Equal(new byte[] { 0x7E, 0, 0, 0x34, 0, 1, 0, 0 }, new FillSetWakeupMsg(0).CommandBuffer.Take(8));
             var request = new FillSetBaudMsg(9600);
             var echoed = new MessageBase(request.CommandBuffer);
             Assert.False(echoed.CRCError);
@@ -176,6 +185,8 @@ namespace Tests
             Assert.False(response.CRCError);
             var corrupt = new SetShipModeMsg().CommandBuffer;
             corrupt[4] ^= 0xFF;
+            Assert.True(new SetShipModeResponse(corrupt).CRCError);
+            corrupt[1] = 0x55;   // a command byte no table knows
             Assert.True(new SetShipModeResponse(corrupt).CRCError);
         }
     }

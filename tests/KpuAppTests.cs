@@ -39,7 +39,7 @@ namespace Tests
         [Fact]
         public void TagParser_decodes_each_tag_type_of_the_list()
         {
-            var ds100 = Ascii("SHORTTTL").Concat(Ascii("ED01")).Concat(Ascii("TX42")).Concat(new byte[] { 3, 2, 0, 0, 7, 0, 0, 1, 0, 5 }).Concat(Ascii("TRKEK001")).ToArray();
+            var ds100 = Ascii("SHORTTTL").Concat(Ascii("ED01")).Concat(Ascii("TX42")).Concat(new byte[] { 3, 2, 0, 0, 0, 7, 0, 1, 0, 5 }).Concat(Ascii("TRKEK001")).ToArray();
             var ds = Parse("DS100", Record(ds100));
             Assert.Equal(new[] { TagParser.TagType.none, TagParser.TagType.none_hex, TagParser.TagType.ds100, TagParser.TagType.ds100_hex }, ds.Select(t => t.TType).ToArray());
             var dsTag = (Ds100Tag)ds[2];
@@ -62,6 +62,16 @@ namespace Tests
             Assert.Equal(new[] { TagParser.TagType.jtrs, TagParser.TagType.jtrs_hex }, jtrs.Skip(2).Select(t => t.TType).ToArray());
             Assert.Equal(((MidsTag)jtrs[2]).InternalJtrsKeyIdstr, ((MidsTag)Parse("MIDS", Record(mids))[2]).InternalJtrsKeyIdstr);
 
+            // The CEA affiliation names a crypto device or an algorithm; the effectivity start counts
+            // seconds since 2000, big-endian (0x01E28500 is 1 Jan 2001).
+            mids[7] = 32;
+            new byte[] { 0x01, 0xE2, 0x85, 0x00 }.CopyTo(mids, 28);
+            var midsTag = (MidsTag)Parse("MIDS", Record(mids))[2];
+            Assert.Equal("KGV-8", midsTag.CEAAffiliationstr);
+            Assert.Equal(new DateTime(2001, 1, 1).ToShortDateString(), midsTag.KeyEffectivityStartstr);
+            mids[7] = 228;
+            Assert.Equal("AES", ((MidsTag)Parse("MIDS", Record(mids))[2]).CEAAffiliationstr);
+
             // NEWCM: a JMPS tag whose location picks DS100 for a DS100 location and MIDS otherwise.
             byte[] Jmps(string location) => new byte[] { 1, 0, 0, 0 }.Concat(Ascii(location)).Concat(new byte[] { 18, 12, 0x07, 0xEA, 0, 0, 0, 0 }).ToArray();
             var newcm = Parse("NEWCM", Record(Jmps("WIKS").Concat(ds100).ToArray()), Record(Jmps("ABCD").Concat(mids).ToArray()));
@@ -73,6 +83,13 @@ namespace Tests
             Assert.Equal(2, Parse("DS100", Record(new byte[10])).Count);
             File.WriteAllText(Path.Combine(_dir, "Parsed.txt"), "no markers");
             Assert.Empty(new TagParser().TagParsing(Path.Combine(_dir, "SerialPort.bin"), Path.Combine(_dir, "Parsed.txt"), new NameTypeItem("DS100")));
+        }
+
+        [Fact]
+        public void ExitedAsync_completes_when_the_process_exits()
+        {
+            var sleep = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sleep", "0.2") { UseShellExecute = false });
+            Assert.True(KPUApp.Extensions.ExtensionMethod.ExitedAsync(sleep).Wait(5000));
         }
 
         [Fact]

@@ -81,6 +81,15 @@ namespace Tests
 
                 Assert.Throws<System.Exception>(() => device.SendCommand(new CommandMsg(0) { Name = "Too long", CommandData = "01 02" }));
                 device.CloseCommunications();
+
+                // A port that can't be opened says so; a name set after construction is the one opened.
+                var renamed = new TestAdapterDevice(pty.Port + ".none");
+                Assert.ThrowsAny<System.Exception>(() => renamed.OpenCommunications());
+                renamed.ComPortName = pty.Port;
+                renamed.OpenCommunications();
+                renamed.SendCommand(new GetFirmwareVersionRequestMsg());
+                Assert.Equal(new byte[] { 0xEE, 0xEA, 0x00, 0x9F, 0xCB }, pty.Read(5));
+                renamed.CloseCommunications();
             }
         }
     }

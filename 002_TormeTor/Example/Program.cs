@@ -55,26 +55,32 @@ namespace Example
 
         private static string Ports(IEnumerable<WSSerialDevice> devices) => string.Join(", ", System.Linq.Enumerable.Select(devices, d => d.ComPortName));
 
+        private static void OpenPort(WSSerialDevice device)
+        {
+            try { device.OpenCommunications(); }
+            catch (Exception e) { Print("cannot open " + device.ComPortName, e.Message); }
+        }
+
         private static void Open(TestAdapterDevice device)
         {
             Print("test adapter", device.ComPortName);
             device.TAMessageReceived += m => Print("test adapter status " + device.ComPortName,
                 $"KIV power {m.KIVPower}, transponder power {m.TransponderPower}, alarm {m.Alarm}, battery good {m.BatteryGood}");
-            device.OpenCommunications();
+            OpenPort(device);
         }
 
         private static void Open(MonitorDevice device)
         {
             Print("monitor", device.ComPortName);
             device.CmdMessageReceived += m => Print("monitor " + device.ComPortName, $"{m.Source} -> {m.Destination}: {m.Name} {m.MessageAsString}");
-            device.OpenCommunications();
+            OpenPort(device);
         }
 
         private static void Open(PSOCDevice device)
         {
             Print("PSOC", device.ComPortName);
             device.StatusMessageReceived += m => Print("PSOC KIV status " + device.ComPortName, m.MessageAsString);
-            device.OpenCommunications();
+            OpenPort(device);
         }
 
         private static void Open(GpsDevice device)

@@ -270,7 +270,7 @@ namespace TormeTor
         {
             AlertIds.Clear();
             AlertIds.Add(10, "Zeroize");
-            AlertIds.Add(1, "User Defined Message");
+            AlertIds.Add(1, "Invalid Message");
             AlertIds.Add(3, "Bypass Threshold Reached");
             AlertIds.Add(4, "Circuit Created");
             AlertIds.Add(5, "Circuit Deleted");

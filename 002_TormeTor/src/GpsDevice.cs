@@ -200,7 +200,6 @@ namespace TormeTor
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
-                throw;
             }
         }
 

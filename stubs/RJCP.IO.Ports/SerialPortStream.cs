@@ -47,7 +47,7 @@ namespace RJCP.IO.Ports
 
         public event SerialDataReceivedEventHandler DataReceived;
 
-        public string PortName { get; }
+        public string PortName { get; set; }
         public int BaudRate { get; }
         public int DataBits { get; }
         public Parity Parity { get; }

@@ -12,8 +12,10 @@ namespace KPUApp.Extensions
         {
             var tcs = new TaskCompletionSource<object>();
 
-            // Subscribing before the HasExited check means no exit is missed, and TrySetResult
-            // keeps a double completion harmless.
+            // Exited is raised only when EnableRaisingEvents is on. Subscribing before the
+            // HasExited check means no exit is missed, and TrySetResult keeps a double completion
+            // harmless.
+            p.EnableRaisingEvents = true;
             p.Exited += (s, e) => tcs.TrySetResult(null);
 
             // The process may already have exited before the handler was attached

@@ -309,7 +309,8 @@ namespace KPUApp.Models
             (int)(MidsJTRSKeyFuncEnum.enMidsJTRSKeyFuncLinuxClass3DevCert),
             (int)(MidsJTRSKeyFuncEnum.enMidsJTRSKeyFuncDoDRootCert),
             (int)(MidsJTRSKeyFuncEnum.enMidsJTRSKeyFuncRCDDUSTEK),
-            (int)(MidsJTRSKeyFuncEnum.enMidsJTRSKeyFuncNA)
+            (int)(MidsJTRSKeyFuncEnum.enMidsJTRSKeyFuncNA),
+            (int)(MidsJTRSKeyFuncEnum.enMidsJTRSKeyFuncMKEK)
         };
 
         private int[] GapszMidsJTRSClassificationEnums = new[]
@@ -350,6 +351,7 @@ namespace KPUApp.Models
             "DoD Root Cert",
             "RCDD USTEK",
             "Not Applicable",
+            "MKEK",
             null
         };
 
@@ -824,12 +826,14 @@ namespace KPUApp.Models
             string ret = string.Empty;
 
             val = Bytes2Int(buffer, numBytes, startIndx);
+            int[] enums = IsEquipAnAlgorithm(val) ? GapszMidsJTRSCISAffAlgorithmEnums : GapszMidsJTRSCISAffCryptoDeviceEnums;
+            string[] vals = IsEquipAnAlgorithm(val) ? GapszMidsJTRSCISAffAlgorithmVals : GapszMidsJTRSCISAffCryptoDeviceVals;
 
-            for (int i = 0; i < GapszMidsJTRSCISAffAlgorithmEnums.Count<int>(); i++)
+            for (int i = 0; i < enums.Count<int>(); i++)
             {
-                if (val == GapszMidsJTRSCISAffAlgorithmEnums[i])
+                if (val == enums[i])
                 {
-                    ret = GapszMidsJTRSCISAffAlgorithmVals[i];
+                    ret = vals[i];
                     break;
                 }
             }

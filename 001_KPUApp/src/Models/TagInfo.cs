@@ -55,7 +55,8 @@ namespace KPUApp.Models
         /// <summary>
         /// Only sizes 1, 2 and 4 are handled, and any other size returns 0; the byte shuffles
         /// assume BitConverter runs little-endian. Two bytes are read big-endian and sign-extended,
-        /// so 01 02 gives 258 and ff fe gives -2. Four bytes 00 01 02 03 become 0x01000302.
+        /// so 01 02 gives 258 and ff fe gives -2. Four bytes are read big-endian too, so 00 01 02
+        /// 03 gives 0x00010203.
         /// </summary>
         public int Bytes2Int(byte[] buffer, int numBytes, int startIdx)
         {
@@ -72,7 +73,7 @@ namespace KPUApp.Models
                     break;
 
                 case 4:
-                    byte[] bytes4 = { buffer[startIdx+2], buffer[startIdx+3], buffer[startIdx], buffer[startIdx+1] };
+                    byte[] bytes4 = { buffer[startIdx+3], buffer[startIdx+2], buffer[startIdx+1], buffer[startIdx] };
                     val = BitConverter.ToInt32(bytes4, 0);
                     break;
             }
@@ -80,9 +81,9 @@ namespace KPUApp.Models
         }
 
         /// <summary>
-        /// numBytes is ignored and four bytes are always read. Four 0xFF bytes return -1. Otherwise
-        /// the upper half stays zero, so the result is never negative; for example, 00 01 02 03
-        /// gives 0x00010302 = 66306.
+        /// numBytes is ignored and four bytes are always read big-endian. Four 0xFF bytes return -1.
+        /// Otherwise the upper half stays zero, so the result is never negative; for example,
+        /// 00 01 02 03 gives 0x00010203 = 66051.
         /// </summary>
         public long Bytes2Int64(byte[] buffer, int numBytes, int startIdx)
         {
@@ -91,8 +92,8 @@ namespace KPUApp.Models
             if (buffer[startIdx + 0] == 0xFF && buffer[startIdx + 1] == 0xFF && buffer[startIdx + 2] == 0xFF && buffer[startIdx + 3] == 0xFF)
                 return -1;
 
-            aryBytes[0] = buffer[startIdx + 2];
-            aryBytes[1] = buffer[startIdx + 3];
+            aryBytes[0] = buffer[startIdx + 3];
+            aryBytes[1] = buffer[startIdx + 2];
             aryBytes[2] = buffer[startIdx + 1];
             aryBytes[3] = buffer[startIdx];
             aryBytes[4] = 0x0;

@@ -62,10 +62,10 @@ namespace KPUApp.Models
                 string data = File.ReadAllText(parsedFilename);
 
                 string[] delimiters = { "FileSize=" };
-                // Splitting on the marker and subtracting one counts the markers between non-empty
-                // text. For example, "a FileSize=1 FileSize=2" splits into three pieces and gives
-                // 2; with no marker the count is 0 and parsing stops.
-                int PTagCount = data.Split(delimiters, StringSplitOptions.RemoveEmptyEntries).Length - 1;
+                // Splitting on the marker and subtracting one counts the markers, empty pieces
+                // included. For example, "a FileSize=1 FileSize=2" splits into three pieces and gives
+                // 2, and "FileSize=1" gives 1; with no marker the count is 0 and parsing stops.
+                int PTagCount = data.Split(delimiters, StringSplitOptions.None).Length - 1;
                 if (PTagCount <= 0)
                 {
                     return aryRet;

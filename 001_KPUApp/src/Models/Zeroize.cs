@@ -17,6 +17,7 @@ namespace KPUApp.Models
 
         public void ZeroizeFile(string filename)
         {
+            FileStream fileStream = null;
             try
             {
                 // A path that does not exist is ignored silently, and neither event fires.
@@ -39,7 +40,7 @@ namespace KPUApp.Models
 
                     var rng = new RNGCryptoServiceProvider();
 
-                    var fileStream = new FileStream(filename, FileMode.Open);
+                    fileStream = new FileStream(filename, FileMode.Open);
 
                     for (int i = 0; i < 3; i++)
                     {
@@ -56,8 +57,8 @@ namespace KPUApp.Models
                     }
 
                     // Verification compares each block against ZeroToRandOpt, which after the last
-                    // pass holds all 0xFF. A mismatch throws, ends up in ZeroizeErrorEvent, and
-                    // leaves the file undeleted.
+                    // pass holds all 0xFF. A mismatch throws, closes the file, ends up in
+                    // ZeroizeErrorEvent, and leaves the file undeleted.
                     for (int j = 0; j < 2; j++)
                     {
                         fileStream.Position = 0;
@@ -79,6 +80,7 @@ namespace KPUApp.Models
             }
             catch (Exception e)
             {
+                fileStream?.Close();
                 ZeroizeError(e);
             }
         }

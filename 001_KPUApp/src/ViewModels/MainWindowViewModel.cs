@@ -1526,6 +1526,11 @@ namespace KPUApp.ViewModels
             catch (Exception ex)
             {
                 log.Debug(ex);
+                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    ListboxResults.Add(ex.Message);
+                    ListboxResults.Add("EKMS Exit");
+                }));
             }
         }
 
@@ -1739,6 +1744,8 @@ namespace KPUApp.ViewModels
             catch(Exception ex)
             {
                 log.Debug(ex);
+                CanExecute = true;
+                return false;
             }
 
             CanExecute = true;
@@ -1793,8 +1800,8 @@ namespace KPUApp.ViewModels
                 string s = name.Substring(index + 2);
 
                 var parsed = new string(s.TakeWhile(char.IsDigit).ToArray());
-                count = int.Parse(parsed);
-                count += 1;
+                if (int.TryParse(parsed, out count))
+                    count += 1;
                 name.Remove(index);
             }
 
@@ -2496,7 +2503,6 @@ namespace KPUApp.ViewModels
                                 if (string.IsNullOrEmpty(Path.GetDirectoryName(value)))
                                 {
                                     ListboxResults.Add(string.Format("8727 Input File is not a path: {0}", value));
-                                    return;
                                 }
                                 InputFile8727 = value;
                             }
@@ -2521,7 +2527,6 @@ namespace KPUApp.ViewModels
                                 if (string.IsNullOrEmpty(Path.GetDirectoryName(value)))
                                 {
                                     ListboxResults.Add(string.Format("Key File is not a path: {0}", value));
-                                    return;
                                 }
                                 InputKeyFile = value;
                             }
@@ -2538,7 +2543,6 @@ namespace KPUApp.ViewModels
                                 if (string.IsNullOrEmpty(Path.GetDirectoryName(value)))
                                 {
                                     ListboxResults.Add(string.Format("Benign Fill Message File 0 is not a path: {0}", value));
-                                    return;
                                 }
                                 BFMessageInputFile0 = value;
                             }
@@ -2555,7 +2559,6 @@ namespace KPUApp.ViewModels
                                 if (string.IsNullOrEmpty(Path.GetDirectoryName(value)))
                                 {
                                     ListboxResults.Add(string.Format("Benign Fill Message File 1 is not a path: {0}", value));
-                                    return;
                                 }
                                 BFMessageInputFile1 = value;
                             }

@@ -66,7 +66,7 @@ namespace TormeTor.Helpers
                         MyCollection = searcher.Get();
                         foreach (var queryObj in MyCollection)
                         {
-                            var status = queryObj.Properties["Status"].Value.ToString();
+                            var status = queryObj.Properties["Status"].Value?.ToString();
                             if (string.Compare(status, @"OK", StringComparison.CurrentCultureIgnoreCase) == 0
                             ) //see if status returns OK
                             {

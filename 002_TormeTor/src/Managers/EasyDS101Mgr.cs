@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Management;
 using TormeTor.Models;
+using System.Runtime.CompilerServices;
 
 namespace TormeTor.Managers
 {
@@ -100,6 +101,7 @@ namespace TormeTor.Managers
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void SerialDeviceInsertedEvent(object sender, EventArrivedEventArgs e)
         {
             ManagementBaseObject instance = (ManagementBaseObject)e.NewEvent["TargetInstance"];
@@ -155,6 +157,7 @@ namespace TormeTor.Managers
 
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void SerialDeviceRemovedEvent(object sender, EventArrivedEventArgs e)
         {
             ManagementBaseObject instance = (ManagementBaseObject)e.NewEvent["TargetInstance"];

@@ -5,6 +5,7 @@ using TormeTor.Models;
 using System.Linq;
 using System.Management;
 using TormeTor.NMEAMessages;
+using System.Runtime.CompilerServices;
 
 namespace TormeTor.Managers
 {
@@ -44,6 +45,7 @@ namespace TormeTor.Managers
         #endregion
 
         #region Public Methods
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void DiscoverGpsDevices()
         {
             GpsDevices.Clear();
@@ -190,6 +192,7 @@ namespace TormeTor.Managers
             _removeWatcher.Start();
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void GpsDeviceInsertedEvent(object sender, EventArrivedEventArgs e)
         {
             foreach (PropertyData pd in e.NewEvent.Properties)
@@ -214,6 +217,7 @@ namespace TormeTor.Managers
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void DeviceRemovedEvent(object sender, EventArrivedEventArgs e)
         {
             foreach (PropertyData pd in e.NewEvent.Properties)

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Management;
 using TormeTor.Messages.MKL_Messages;
 using TormeTor.Models;
+using System.Runtime.CompilerServices;
 
 namespace TormeTor.Managers
 {
@@ -111,6 +112,7 @@ namespace TormeTor.Managers
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void SerialDeviceInsertedEvent(object sender, EventArrivedEventArgs e)
         {
             ManagementBaseObject instance = (ManagementBaseObject)e.NewEvent["TargetInstance"];
@@ -166,6 +168,7 @@ namespace TormeTor.Managers
 
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void SerialDeviceRemovedEvent(object sender, EventArrivedEventArgs e)
         {
             ManagementBaseObject instance = (ManagementBaseObject)e.NewEvent["TargetInstance"];

@@ -15,6 +15,7 @@ using System.Linq;
 using System.Management;
 
 using TormeTor.Models;
+using System.Runtime.CompilerServices;
 
 namespace TormeTor.Managers
 
@@ -116,6 +117,7 @@ namespace TormeTor.Managers
         /// has status OK and matches vendor, product and manufacturer. Called at construction and
         /// again whenever a matching device is removed.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void GetMonitorsFromSystem()
 
         {
@@ -280,6 +282,7 @@ namespace TormeTor.Managers
         /// by VID and PID. Unlike the scan, it takes the COM port directly from the serial port's
         /// DeviceId (for example COM5) rather than parsing it from the name.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void MonitorInsertedEvent(object sender, EventArrivedEventArgs e)
 
         {

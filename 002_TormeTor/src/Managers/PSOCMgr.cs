@@ -19,6 +19,7 @@ using System.Management;
 
 
 using TormeTor.Models;
+using System.Runtime.CompilerServices;
 
 
 
@@ -114,6 +115,7 @@ namespace TormeTor.Managers
         /// Device, keeping those with status OK and a matching VID and PID. Runs at construction
         /// and after each matching removal.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void GetPSOCsFromSystem()
 
         {
@@ -265,6 +267,7 @@ namespace TormeTor.Managers
         /// Handles every new serial port on a WMI callback thread. It takes the port name from the
         /// serial port's DeviceId, such as COM7, and ignores a port already in PSOCDevices.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void PSOCInsertedEvent(object sender, EventArrivedEventArgs e)
 
         {

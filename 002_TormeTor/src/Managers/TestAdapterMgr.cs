@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Management;
 using TormeTor.Models;
+using System.Runtime.CompilerServices;
 
 namespace TormeTor.Managers
 {
@@ -80,6 +81,7 @@ namespace TormeTor.Managers
         }
 
         //This function finds all Test Adapter devices which are currently plugged into a USB slot.
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void GetTestAdaptersFromSystem()
         {
             // Clearing first makes this a full rebuild, so calling it again drops adapters that
@@ -181,6 +183,7 @@ namespace TormeTor.Managers
         }
 
         //The following function is called when a new TestAdapter is detected
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void TestAdapterInsertedEvent(object sender, EventArrivedEventArgs e)
         {
             // The event's TargetInstance is the Win32_SerialPort that was created.

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Management;
 using TormeTor.Models;
+using System.Runtime.CompilerServices;
 
 namespace TormeTor.Managers
 {
@@ -120,6 +121,7 @@ namespace TormeTor.Managers
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void InitializedDeviceRemovedEvent(object sender, EventArrivedEventArgs e)
         {
             var instance = (ManagementBaseObject)e.NewEvent["TargetInstance"];
@@ -139,6 +141,7 @@ namespace TormeTor.Managers
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void InitializedDeviceInsertedEvent(object sender, EventArrivedEventArgs e)
         {
             var instance = (ManagementBaseObject)e.NewEvent["TargetInstance"];
@@ -218,6 +221,7 @@ namespace TormeTor.Managers
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void GetUnitializedUPhilsFromSystem()
         {
             UninitializedDevices.Clear();

@@ -25,7 +25,7 @@ namespace TormeTor.Messages
                 }
                 else
                 {
-                    var hexValues = value.Split(' ');
+                    var hexValues = value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     PayloadLength = (byte)hexValues.Length;
                 }
 
@@ -177,7 +177,7 @@ namespace TormeTor.Messages
             {
                 if (systemDateTime != DateTime.MinValue)
                 {
-                    return (systemDateTime.ToString("hh:mm:ss.fff"));
+                    return (systemDateTime.ToString("HH:mm:ss.fff"));
                 }
                 return string.Empty;
             }
@@ -333,9 +333,9 @@ namespace TormeTor.Messages
         {
             lstHexValues.Clear();
 
-            if (!String.IsNullOrEmpty(CommandData.Trim()))
+            if (!String.IsNullOrWhiteSpace(CommandData))
             {
-                var hexValues = CommandData.Trim().Split(' ');
+                var hexValues = CommandData.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
                 foreach (var hex in hexValues)
                 {

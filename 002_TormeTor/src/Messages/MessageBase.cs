@@ -263,7 +263,7 @@ namespace TormeTor.Messages
 			{
 				if (lstHexValues.Count > 0)
 					lstHexValues.Clear();
-				string[] strBytes = CommandData.Split(' ');
+				string[] strBytes = CommandData.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
 				foreach (string value in strBytes)
 				{

@@ -92,7 +92,7 @@ namespace TormeTor.Models
                 return false;
             }
 
-            if (_byteList.Count < 16)
+            if (_byteList.Count < 17)
             {
                 return false;
             }

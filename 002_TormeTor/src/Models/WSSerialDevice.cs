@@ -11,7 +11,7 @@ namespace TormeTor.Models
         public string ComPortName
         {
             get { return _comPort.Name; }
-            set { _comPort.Name = value; }
+            set { _comPort.Name = value; _serialPort.PortName = value; }
         }
 
         protected SerialPortStream SerialPort
@@ -46,15 +46,9 @@ namespace TormeTor.Models
 
         public void OpenCommunications()
         {
-            try
+            if (!SerialPort.IsOpen)
             {
-                if (!SerialPort.IsOpen)
-                {
-                    SerialPort.Open();
-                }
-            }
-            catch (Exception)
-            {
+                SerialPort.Open();
             }
         }
 

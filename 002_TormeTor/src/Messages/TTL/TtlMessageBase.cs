@@ -91,7 +91,7 @@ namespace TormeTor.Messages.TTL
                 offset++;
 
                 this.CommandValue = buffer[offset];
-                this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
+                this.Name = TtlMessages.TtlMessageDefinitions.TryGetValue(this.CommandValue, out string definitionName) ? definitionName : "Unknown Command";
                 offset++;
 
                 // BitConverter Requires Little Endian Order

@@ -143,7 +143,7 @@ namespace TormeTor.Messages.ZenleVo_Messages
         public const string Ds101GetWakeupValue = @"AT\03301\r";
         public const string Ds102CtsOff = @"AT\0331100\r";
         public const string Ds102CtsOn = @"AT\0331101\r";
-        public const string Ds101GetCts = @"AT\03302";
+        public const string Ds101GetCts = @"AT\03302\r";
         public const string Ds102CtsManual = @"AT\0332300\r";
         public const string Ds102CtsAuto = @"AT\0332301\r";
         public const string Ds102CfdMultiplexDataSignalB = @"AT\0330F00\r";

@@ -40,6 +40,7 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
             CommandValue = 0x65;
             Name = MklMessages.MklMessageDefinitions[0x65];
             MaxPayloadLength = 1;
+            SetCommandData();
         }
     }
 }

@@ -40,6 +40,7 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
             CommandValue = 0x2A;
             Name = MklMessages.MklMessageDefinitions[0x2A];
             MaxPayloadLength = 1;
+            SetCommandData();
         }
     }
 }

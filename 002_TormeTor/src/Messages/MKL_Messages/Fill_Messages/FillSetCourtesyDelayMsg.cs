@@ -43,6 +43,7 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
             CommandValue = 0x5D;
             Name = MklMessages.MklMessageDefinitions[0x5D];
             MaxPayloadLength = 4;
+            SetCommandData();
         }
     }
 }

@@ -40,6 +40,7 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
             CommandValue = 0x2B;
             Name = MklMessages.MklMessageDefinitions[0x2B];
             MaxPayloadLength = 1;
+            SetCommandData();
         }
     }
 }

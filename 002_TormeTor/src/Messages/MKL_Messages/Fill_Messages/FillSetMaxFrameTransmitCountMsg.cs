@@ -43,6 +43,7 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
             CommandValue = 0x53;
             Name = MklMessages.MklMessageDefinitions[0x53];
             MaxPayloadLength = 4;
+            SetCommandData();
         }
     }
 }

@@ -43,6 +43,7 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
             CommandValue = 0x55;
             Name = MklMessages.MklMessageDefinitions[0x55];
             MaxPayloadLength = 4;
+            SetCommandData();
         }
     }
 }

@@ -40,6 +40,7 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
             CommandValue = 0x4F;
             Name = MklMessages.MklMessageDefinitions[0x4F];
             MaxPayloadLength = 1;
+            SetCommandData();
         }
     }
 }

@@ -40,6 +40,7 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
             CommandValue = 0x51;
             Name = MklMessages.MklMessageDefinitions[0x51];
             MaxPayloadLength = 1;
+            SetCommandData();
         }
     }
 }

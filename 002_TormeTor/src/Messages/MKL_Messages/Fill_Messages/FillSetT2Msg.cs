@@ -43,6 +43,7 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
             CommandValue = 0x5B;
             Name = MklMessages.MklMessageDefinitions[0x5B];
             MaxPayloadLength = 4;
+            SetCommandData();
         }
     }
 }
