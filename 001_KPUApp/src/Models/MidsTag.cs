@@ -712,10 +712,10 @@ namespace KPUApp.Models
         public string KeyEffectivityCtrlMethodstr { get { return Convert.ToString(GetKeyEffectivityControlMethod(_buffer, FieldsTable[9].NumberBits, FieldsTable[9].IndexByte)); } }
         public string KeyEffectivityCtrlMethodstrAsHex { get { return GetHexBitsRight(_buffer, FieldsTable[9].NumberBits, FieldsTable[9].IndexByte); } }
 
-        public string WaveformAffiliationstr { get { return GetaveformWaveformAffiliation(_buffer, FieldsTable[10].NumberBytes, FieldsTable[10].IndexByte); } }
+        public string WaveformAffiliationstr { get { return GetWaveformAffiliation(_buffer, FieldsTable[10].NumberBytes, FieldsTable[10].IndexByte); } }
         public string WaveformAffiliationstrAsHex { get { return GetHexBytes(_buffer, FieldsTable[10].NumberBytes, FieldsTable[10].IndexByte); } }
 
-        public string UpdateMethodstr { get { return Convert.ToString(GetpdateMethod(_buffer, FieldsTable[11].NumberBits, FieldsTable[11].IndexByte)); } }
+        public string UpdateMethodstr { get { return Convert.ToString(GetUpdateMethod(_buffer, FieldsTable[11].NumberBits, FieldsTable[11].IndexByte)); } }
         public string UpdateMethodstrAsHex { get { return GetHexBitsLeft(_buffer, FieldsTable[11].NumberBits, FieldsTable[11].IndexByte); } }
 
         public string UpdateRulestr { get { return Convert.ToString(GetUpdateRule(_buffer, FieldsTable[12].NumberBits, FieldsTable[12].IndexByte)); } }
@@ -840,7 +840,7 @@ namespace KPUApp.Models
             return ret;
         }
 
-        private string GetaveformWaveformAffiliation(byte[] buffer, int numBytes, int startIndx)
+        private string GetWaveformAffiliation(byte[] buffer, int numBytes, int startIndx)
         {
             int val;
             string ret = string.Empty;
@@ -921,7 +921,7 @@ namespace KPUApp.Models
             return ret;
         }
 
-        private string GetpdateMethod(byte[] buffer, int numBits, int startIndx)
+        private string GetUpdateMethod(byte[] buffer, int numBits, int startIndx)
         {
             int val;
             string ret = string.Empty;

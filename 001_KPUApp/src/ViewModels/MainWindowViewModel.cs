@@ -118,7 +118,7 @@ namespace KPUApp.ViewModels
         private TaskItem taskItem;
         private ProtocolItem protocolItem;
         private ComPortItem comPortItem;
-        private NameTypeItem NameTypeItem;
+        private NameTypeItem tagTypeItem;
 
         private Visibility tagsTier3GridVisibility = Visibility.Collapsed;
 
@@ -220,11 +220,11 @@ namespace KPUApp.ViewModels
 
         public NameTypeItem SelectedTagType
         {
-            get { return this.NameTypeItem; }
+            get { return this.tagTypeItem; }
             set
             {
-                if (value == this.NameTypeItem) return;
-                this.NameTypeItem = value;
+                if (value == this.tagTypeItem) return;
+                this.tagTypeItem = value;
 
                 // Save the selected tag type and com port to the user preferences
                 UserPreferences saveFile = new UserPreferences();
@@ -241,7 +241,7 @@ namespace KPUApp.ViewModels
 
         private void ChangeValuesBasedOnTask()
         {
-            ClearAndDiplayControls();
+            ClearAndDisplayControls();
 
             // Lazy
             if (SelectedProtocol == null)
@@ -340,7 +340,7 @@ namespace KPUApp.ViewModels
             }
         }
 
-        private void ClearAndDiplayControls()
+        private void ClearAndDisplayControls()
         {
             switch (SelectedTask.TaskId)
             {
@@ -1926,7 +1926,7 @@ namespace KPUApp.ViewModels
             ClearMainForm();
 
             var fileDialog = new OpenFileDialog();
-            SaveQuerry();
+            SaveQuery();
 
             fileDialog.Filter = "Cmd files (*.cmd)|*.cmd";
             fileDialog.Multiselect = true;
@@ -1976,7 +1976,7 @@ namespace KPUApp.ViewModels
             unsavedData = false;
         }
 
-        private void SaveQuerry()
+        private void SaveQuery()
         {
             if (unsavedData)
             {
@@ -2059,7 +2059,7 @@ namespace KPUApp.ViewModels
 
         private void ExitClicked()
         {
-            SaveQuerry();
+            SaveQuery();
             System.Windows.Application.Current.Shutdown();
         }
 
@@ -2632,8 +2632,8 @@ namespace KPUApp.ViewModels
                         }
                         else if (0 == string.Compare(arg, "connectionretries", true))
                         {
-                            int retb = 0;
-                            if (int.TryParse(value, out retb))
+                            int retries = 0;
+                            if (int.TryParse(value, out retries))
                                 CommsConnectionRetries = value;
                         }
                         else if (0 == string.Compare(arg, "strstationid", true))
