@@ -100,7 +100,7 @@ namespace KPUApp.Models
           string dtDay = "";
             string dtMonth = "";
             string dtYear = "";
-            int imnth = (int) buffer[startIdx + 1];
+            int imnth = buffer[startIdx + 1];
             if ( imnth <0 || imnth >12)
             {
                 imnth = 0;

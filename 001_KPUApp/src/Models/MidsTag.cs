@@ -688,7 +688,7 @@ namespace KPUApp.Models
         public string KeyFunctionstr { get { return GetKeyFunction(_buffer, FieldsTable[1].NumberBits, FieldsTable[1].IndexByte); } }
         public string KeyFunctionstrAsHex { get { return GetHexBitsRight(_buffer, FieldsTable[1].NumberBits, FieldsTable[1].IndexByte); } }
 
-        public string Classificationstr { get { return Convert.ToString(GetClassification(_buffer, FieldsTable[2].NumberBits, FieldsTable[2].IndexByte)); } }
+        public string Classificationstr { get { return GetClassification(_buffer, FieldsTable[2].NumberBits, FieldsTable[2].IndexByte); } }
         public string ClassificationstrAsHex { get { return GetHexBitsRight(_buffer, FieldsTable[2].NumberBits, FieldsTable[2].IndexByte); } }
 
         public string Compartmentstr { get { return GetCompartment(_buffer, FieldsTable[3].NumberBytes, FieldsTable[3].IndexByte); } }
@@ -700,25 +700,25 @@ namespace KPUApp.Models
         public string WaveformInstanceIdstr { get { return ByteArrayToString(_buffer, FieldsTable[5].NumberBytes, FieldsTable[5].IndexByte); } }
         public string WaveformInstanceIdstrAsHex { get { return GetHexBytes(_buffer, FieldsTable[5].NumberBytes, FieldsTable[5].IndexByte); } }
 
-        public string KeySlotReferenceIdstr { get { return Convert.ToString(ByteArrayToString(_buffer, FieldsTable[6].NumberBytes, FieldsTable[6].IndexByte)); } }
+        public string KeySlotReferenceIdstr { get { return ByteArrayToString(_buffer, FieldsTable[6].NumberBytes, FieldsTable[6].IndexByte); } }
         public string KeySlotReferenceIdstrAsHex { get { return GetHexBytes(_buffer, FieldsTable[6].NumberBytes, FieldsTable[6].IndexByte); } }
 
-        public string KeyEffectivityStartstr { get { return Convert.ToString(GetKeyEffectivityStart(_buffer, FieldsTable[7].NumberBytes, FieldsTable[7].IndexByte)); } }
+        public string KeyEffectivityStartstr { get { return GetKeyEffectivityStart(_buffer, FieldsTable[7].NumberBytes, FieldsTable[7].IndexByte); } }
         public string KeyEffectivityStartstrAsHex { get { return GetHexBytes(_buffer, FieldsTable[7].NumberBytes, FieldsTable[7].IndexByte); } }
 
-        public string KeyEffectivityPeriodstr { get { return Convert.ToString(GetKeyEffectivityPeriod(_buffer, FieldsTable[8].NumberBits, FieldsTable[8].IndexByte)); } }
+        public string KeyEffectivityPeriodstr { get { return GetKeyEffectivityPeriod(_buffer, FieldsTable[8].NumberBits, FieldsTable[8].IndexByte); } }
         public string KeyEffectivityPeriodstrAsHex { get { return GetHexBitsLeft(_buffer, FieldsTable[8].NumberBits, FieldsTable[8].IndexByte); } }
 
-        public string KeyEffectivityCtrlMethodstr { get { return Convert.ToString(GetKeyEffectivityControlMethod(_buffer, FieldsTable[9].NumberBits, FieldsTable[9].IndexByte)); } }
+        public string KeyEffectivityCtrlMethodstr { get { return GetKeyEffectivityControlMethod(_buffer, FieldsTable[9].NumberBits, FieldsTable[9].IndexByte); } }
         public string KeyEffectivityCtrlMethodstrAsHex { get { return GetHexBitsRight(_buffer, FieldsTable[9].NumberBits, FieldsTable[9].IndexByte); } }
 
         public string WaveformAffiliationstr { get { return GetWaveformAffiliation(_buffer, FieldsTable[10].NumberBytes, FieldsTable[10].IndexByte); } }
         public string WaveformAffiliationstrAsHex { get { return GetHexBytes(_buffer, FieldsTable[10].NumberBytes, FieldsTable[10].IndexByte); } }
 
-        public string UpdateMethodstr { get { return Convert.ToString(GetUpdateMethod(_buffer, FieldsTable[11].NumberBits, FieldsTable[11].IndexByte)); } }
+        public string UpdateMethodstr { get { return GetUpdateMethod(_buffer, FieldsTable[11].NumberBits, FieldsTable[11].IndexByte); } }
         public string UpdateMethodstrAsHex { get { return GetHexBitsLeft(_buffer, FieldsTable[11].NumberBits, FieldsTable[11].IndexByte); } }
 
-        public string UpdateRulestr { get { return Convert.ToString(GetUpdateRule(_buffer, FieldsTable[12].NumberBits, FieldsTable[12].IndexByte)); } }
+        public string UpdateRulestr { get { return GetUpdateRule(_buffer, FieldsTable[12].NumberBits, FieldsTable[12].IndexByte); } }
         public string UpdateRulestrAsHex { get { return GetHexBitsRight(_buffer, FieldsTable[12].NumberBits, FieldsTable[12].IndexByte); } }
 
         public string UpdateCountstr { get { return ConvertBytes2Int(_buffer, FieldsTable[13].NumberBytes, FieldsTable[13].IndexByte); } }
@@ -730,7 +730,7 @@ namespace KPUApp.Models
         public string JtrsReferenceIdstr { get { return ByteArrayToString(_buffer, FieldsTable[15].NumberBytes, FieldsTable[15].IndexByte); } }
         public string JtrsReferenceIdstrAsHex { get { return GetHexBytes(_buffer, FieldsTable[15].NumberBytes, FieldsTable[15].IndexByte); } }
 
-        public string SourceTagDataFormatstr { get { return Convert.ToString(ConvertBitsRight2Int(_buffer, FieldsTable[16].NumberBits, FieldsTable[16].IndexByte)); } }
+        public string SourceTagDataFormatstr { get { return ConvertBitsRight2Int(_buffer, FieldsTable[16].NumberBits, FieldsTable[16].IndexByte); } }
         public string SourceTagDataFormatstrAsHex { get { return GetHexBitsRight(_buffer, FieldsTable[16].NumberBits, FieldsTable[16].IndexByte); } }
 
         public string EcuKekIdstr { get { return ByteArrayToString(_buffer, FieldsTable[17].NumberBytes, FieldsTable[17].IndexByte); } }

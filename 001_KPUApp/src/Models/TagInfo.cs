@@ -64,7 +64,7 @@ namespace KPUApp.Models
             switch(numBytes)
             {
                 case 1:
-                    val = (int)buffer[startIdx];
+                    val = buffer[startIdx];
                     break;
 
                 case 2:

@@ -55,8 +55,7 @@ namespace KPUApp.Models
 
                 // The whole data file is read into memory. A missing file throws and is reported
                 // through TagParserErrorEvent.
-                byte[] tmpBuffer = null;
-                tmpBuffer = File.ReadAllBytes(dataFilename);
+                byte[] tmpBuffer = File.ReadAllBytes(dataFilename);
 
                 // check that it has inner tags previously identified
                 string data = File.ReadAllText(parsedFilename);
@@ -290,7 +289,7 @@ namespace KPUApp.Models
         {
             if (lstDs100LocList == null)
             {
-                lstDs100LocList = KPUApp.Helpers.ListHelper.BuildDs100LocList();
+                lstDs100LocList = ListHelper.BuildDs100LocList();
             }
 
             NameTypeItem tmpNameTypeItem = new NameTypeItem(location);

@@ -34,8 +34,7 @@ namespace KPUApp.Models
                     // file gives 0, so nothing is written.
                     var fileSizeInChunks = Math.Ceiling(fileLength / chunkSize);
 
-                    var ZeroToRandOpt = new byte[512];
-                    var RandToZeroOpt = new byte[512];
+                    var pattern = new byte[512];
                     var fileVerify = new byte[512];
 
                     var rng = new RNGCryptoServiceProvider();
@@ -46,17 +45,17 @@ namespace KPUApp.Models
                     {
                         fileStream.Position = 0;
 
-                        if (i == 0 || i == 1) rng.GetBytes(ZeroToRandOpt);
-                        else if (i == 2) for (int j = 0; j < chunkSize; j++) ZeroToRandOpt[j] = (byte)255;
-                        else for (int j = 0; j < chunkSize; j++) ZeroToRandOpt[j] = (byte)255;
+                        if (i == 0 || i == 1) rng.GetBytes(pattern);
+                        else if (i == 2) for (int j = 0; j < chunkSize; j++) pattern[j] = 255;
+                        else for (int j = 0; j < chunkSize; j++) pattern[j] = 255;
 
                         for (int j = 0; j < fileSizeInChunks; j++)
                         {
-                            fileStream.Write(ZeroToRandOpt, 0, ZeroToRandOpt.Length);
+                            fileStream.Write(pattern, 0, pattern.Length);
                         }
                     }
 
-                    // Verification compares each block against ZeroToRandOpt, which after the last
+                    // Verification compares each block against pattern, which after the last
                     // pass holds all 0xFF. A mismatch throws, closes the file, ends up in
                     // ZeroizeErrorEvent, and leaves the file undeleted.
                     for (int j = 0; j < 2; j++)
@@ -67,7 +66,7 @@ namespace KPUApp.Models
                             fileStream.Read(fileVerify, 0, 512);
                             for (int k = 0; k < 512; k++)
                             {
-                                if (ZeroToRandOpt[k] != fileVerify[k])
+                                if (pattern[k] != fileVerify[k])
                                     throw new ArgumentException("File overwrite failed", "original");
                             }
                         }
