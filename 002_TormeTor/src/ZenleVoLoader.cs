@@ -23,11 +23,11 @@ namespace TormeTor
         }
         private async Task<int> RunProcessAsync(string args)
         {
-            string load_bat_path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "load.exe");
+            string loadExePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "load.exe");
 
             processAsync = new Process
             {
-                StartInfo = { FileName = load_bat_path, Arguments = args, UseShellExecute = false, CreateNoWindow = true,WindowStyle =ProcessWindowStyle.Hidden, RedirectStandardOutput = true, RedirectStandardError = true },
+                StartInfo = { FileName = loadExePath, Arguments = args, UseShellExecute = false, CreateNoWindow = true,WindowStyle =ProcessWindowStyle.Hidden, RedirectStandardOutput = true, RedirectStandardError = true },
                 EnableRaisingEvents = true
             };
 

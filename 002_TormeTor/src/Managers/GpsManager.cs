@@ -59,14 +59,14 @@ namespace TormeTor.Managers
                 {
                     ManagementObjectCollection moc = mos.Get();
 
-                    foreach (ManagementBaseObject process in moc)
+                    foreach (ManagementBaseObject entity in moc)
                     {
-                        if (string.Compare(process.Properties["Status"].Value.ToString(), "OK", StringComparison.CurrentCultureIgnoreCase) == 0)
+                        if (string.Compare(entity.Properties["Status"].Value.ToString(), "OK", StringComparison.CurrentCultureIgnoreCase) == 0)
                         {
                             // Get device name...
-                            string devName = process.Properties["Name"].Value.ToString();
-                            string manf = process.Properties["Manufacturer"].Value.ToString();
-                            string pnpId = process.Properties["PNPDeviceID"].Value.ToString();
+                            string devName = entity.Properties["Name"].Value.ToString();
+                            string manf = entity.Properties["Manufacturer"].Value.ToString();
+                            string pnpId = entity.Properties["PNPDeviceID"].Value.ToString();
 
                             // Get vendor id and product id...
                             string vendorId = string.Empty;

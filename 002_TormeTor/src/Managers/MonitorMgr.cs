@@ -146,10 +146,10 @@ namespace TormeTor.Managers
 
                 {
 
-                    string sStatue = mObject.Properties["Status"].Value.ToString();
+                    string status = mObject.Properties["Status"].Value.ToString();
 
                     // Entities in any other status are skipped entirely.
-                    if (String.Compare(sStatue, "OK", StringComparison.CurrentCultureIgnoreCase) == 0)
+                    if (String.Compare(status, "OK", StringComparison.CurrentCultureIgnoreCase) == 0)
 
                     {
 

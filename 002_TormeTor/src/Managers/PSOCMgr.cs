@@ -146,9 +146,9 @@ namespace TormeTor.Managers
 
                 {
 
-                    string sStatue = mObject.Properties["Status"].Value.ToString();
+                    string status = mObject.Properties["Status"].Value.ToString();
 
-                    if (String.Compare(sStatue, "OK", StringComparison.CurrentCultureIgnoreCase) == 0)
+                    if (String.Compare(status, "OK", StringComparison.CurrentCultureIgnoreCase) == 0)
 
                     {
 

@@ -42,12 +42,12 @@ namespace TormeTor.Managers
             UninitializedDevices = new List<ZenleVoDevice>();
 
             GetInitializedUPhilsFromSystem();
-            GetUnitializedUPhilsFromSystem();
+            GetUninitializedUPhilsFromSystem();
             WatchForUninitializedZenleVoInsertion();
             WatchForUninitializedZenleVoRemoval();
 
-            WatchForIninitializedZenleVoInsertion();
-            WatchForIninitializedZenleVoRemoval();
+            WatchForInitializedZenleVoInsertion();
+            WatchForInitializedZenleVoRemoval();
         }
 
         ~ZenleVoMgr()
@@ -99,7 +99,7 @@ namespace TormeTor.Managers
             }
         }
 
-        private void WatchForIninitializedZenleVoInsertion()
+        private void WatchForInitializedZenleVoInsertion()
         {
             if (_initializedInsertWatcher == null)
             {
@@ -110,7 +110,7 @@ namespace TormeTor.Managers
             }
         }
 
-        private void WatchForIninitializedZenleVoRemoval()
+        private void WatchForInitializedZenleVoRemoval()
         {
             if (_initializedRemoveWatcher == null)
             {
@@ -169,7 +169,7 @@ namespace TormeTor.Managers
             var devId = instance.Properties["DeviceID"].Value.ToString();
             if ((!String.IsNullOrEmpty(description) && !String.IsNullOrEmpty(devId) && description.Contains("ZenleVo Device")))
             {
-                GetUnitializedUPhilsFromSystem();
+                GetUninitializedUPhilsFromSystem();
                 UninitializedZenleVoInserted?.Invoke();
             }
         }
@@ -181,7 +181,7 @@ namespace TormeTor.Managers
             var devId = instance.Properties["DeviceID"].Value.ToString();
             if ((!String.IsNullOrEmpty(description) && !String.IsNullOrEmpty(devId) && description.Contains("ZenleVo Device")))
             {
-                GetUnitializedUPhilsFromSystem();
+                GetUninitializedUPhilsFromSystem();
                 UninitializedZenleVoRemoved?.Invoke();
             }
         }
@@ -222,7 +222,7 @@ namespace TormeTor.Managers
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
-        private void GetUnitializedUPhilsFromSystem()
+        private void GetUninitializedUPhilsFromSystem()
         {
             UninitializedDevices.Clear();
 
