@@ -114,8 +114,7 @@ namespace TormeTor
                         if (FixTime != gpggaMessage.FixTime)
                         {
                             FixTime = gpggaMessage.FixTime;
-                            DateTime gpsDateTime = DateTime.UtcNow;
-                            gpsDateTime = gpsDateTime.Date + FixTime;
+                            DateTime gpsDateTime = DateTime.UtcNow.Date + FixTime;
                             GpsTimeChanged?.Invoke(gpsDateTime);
                         }
 
@@ -151,8 +150,7 @@ namespace TormeTor
                         if (FixTime != gprmcMessage.FixTime)
                         {
                             FixTime = gprmcMessage.FixTime;
-                            DateTime gpsDateTime = DateTime.UtcNow;
-                            gpsDateTime = gpsDateTime.Date + FixTime;
+                            DateTime gpsDateTime = DateTime.UtcNow.Date + FixTime;
                             GpsTimeChanged?.Invoke(gpsDateTime);
                         }
                         IsActive = gprmcMessage.IsActive;

@@ -83,7 +83,7 @@ namespace TormeTor
 
         public bool IsZenleVoAttached()
         {
-            return TormeTor.Helpers.Utilities.IsZenleVoAttached();
+            return Utilities.IsZenleVoAttached();
         }
 
 

@@ -353,9 +353,7 @@ namespace TormeTor.Messages
             {
                 var crc = InvertedTomato.IO.CrcAlgorithm.CreateCrc16X25();
                 crc.Append(commandBuffer, 0, PayloadLength + 3);
-                UInt64 i64 = crc.ToUInt64();
-
-                Crc16 = (UInt16)i64;
+                Crc16 = (UInt16)crc.ToUInt64();
             }
 
             commandBuffer[commandSize - 2] = (byte)((Crc16 & 0x00FF) >> 0);

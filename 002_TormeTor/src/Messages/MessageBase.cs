@@ -132,11 +132,11 @@ namespace TormeTor.Messages
 
 		public string ID
 		{
-			get { return string.Format("{0:X2}", (int)CommandValue); }
+			get { return string.Format("{0:X2}", CommandValue); }
 		}
 		public string Length
 		{
-			get { return string.Format("{0:X2}", (int)PayloadLength); }
+			get { return string.Format("{0:X2}", PayloadLength); }
 		}
 		public string PayloadAsString
 		{
@@ -147,7 +147,7 @@ namespace TormeTor.Messages
 					string strPayload = string.Empty;
 					foreach (byte payloadByte in lstHexValues)
 					{
-						strPayload += string.Format("{0:X2} ", (int)payloadByte);
+						strPayload += string.Format("{0:X2} ", payloadByte);
 					}
 					return strPayload.Trim();
 				}
@@ -246,14 +246,10 @@ namespace TormeTor.Messages
 			crc32.Append(commandBuffer.ToArray(), 0, PayloadLength + 7);
 			Crc32 = Convert.ToUInt32(crc32.ToUInt64());
 
-			byte tempByte = (byte)(Crc32 & 0x000000FF);
-			commandBuffer.Add(tempByte);
-			tempByte = (byte)(Crc32 >> 8);
-			commandBuffer.Add(tempByte);
-			tempByte = (byte)(Crc32 >> 16);
-			commandBuffer.Add(tempByte);
-			tempByte = (byte)(Crc32 >> 24);
-			commandBuffer.Add(tempByte);
+			commandBuffer.Add((byte)(Crc32 & 0x000000FF));
+			commandBuffer.Add((byte)(Crc32 >> 8));
+			commandBuffer.Add((byte)(Crc32 >> 16));
+			commandBuffer.Add((byte)(Crc32 >> 24));
 		}
 		#endregion
 		#region Misc Functions
@@ -282,9 +278,9 @@ namespace TormeTor.Messages
 		public virtual void PopulateCommandBuffer()
 		{
 			commandBuffer = new List<byte>();
-			commandBuffer.Add((byte)0x7E);
+			commandBuffer.Add(0x7E);
 
-			commandBuffer.Add((byte)0x00);
+			commandBuffer.Add(0x00);
 
 			commandBuffer.Add(Utilities.GetMsbFor16Bit(CommandValue));
 			commandBuffer.Add(Utilities.GetLsbFor16Bit(CommandValue));
@@ -333,8 +329,7 @@ namespace TormeTor.Messages
 
 				for (int i = 0; i < PayloadLength; i++)
 				{
-					byte tmp = (byte)buffer[index + i];
-					lstHexValues.Add(tmp);
+					lstHexValues.Add(buffer[index + i]);
 				}
 				index += PayloadLength;
 				receivedCrc32 = (UInt32)((buffer[index++] << 24) | (buffer[index++] << 16) | buffer[index++] << 8 | buffer[index]);

@@ -52,15 +52,13 @@ namespace TormeTor.Models
                     Buffer.BlockCopy(buffer, 0, serialBytes, 0, bytesRead);
 
                     // Convert the serial bytes to a string...
-                    var test = serialBytes.ByteArrayToString();
-                    log.Debug(test);
+                    log.Debug(serialBytes.ByteArrayToString());
 
                     _byteList.AddRange(serialBytes);
 
                     while (FindMessageHeader(out ushort payloadLength))
                     {
-                        List<byte> msgBuffer = new List<byte>();
-                        msgBuffer = _byteList.GetRange(0, payloadLength + 19);
+                        List<byte> msgBuffer = _byteList.GetRange(0, payloadLength + 19);
                         _byteList.RemoveRange(0, payloadLength + 19);
 
                         if (Globals.SystemTimeIsNeeded)

@@ -139,19 +139,11 @@ namespace TormeTor.Messages.TTL
             crc.Append(this.commandBuffer.ToArray(), 0, this.PayloadLength + 4);
 
             this.Crc32 = (uint)crc.ToUInt64();
-            byte tmpByte = 0;
             // Bytes are in Big Endian Order - no BitConverter
-            tmpByte = (byte)(this.Crc32 >> 24);
-            commandBuffer.Add(tmpByte);
-
-            tmpByte = (byte)(this.Crc32 >> 16);
-            commandBuffer.Add(tmpByte);
-
-            tmpByte = (byte)(this.Crc32 >> 8);
-            commandBuffer.Add(tmpByte);
-
-            tmpByte = (byte)(this.Crc32);
-            commandBuffer.Add(tmpByte);
+            commandBuffer.Add((byte)(this.Crc32 >> 24));
+            commandBuffer.Add((byte)(this.Crc32 >> 16));
+            commandBuffer.Add((byte)(this.Crc32 >> 8));
+            commandBuffer.Add((byte)(this.Crc32));
         }
     }
 }
