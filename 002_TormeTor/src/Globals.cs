@@ -182,127 +182,127 @@ namespace TormeTor
         public static void SetupAckMessages()
         {
             AckMessages.Clear();
-            AckMessages.Add(0x80, "Availability Alert ACK");
-            AckMessages.Add(0x42, "Crypto Operating Mode ACK");
-            AckMessages.Add(0x44, "Run IBIT ACK");
-            AckMessages.Add(0x45, "Cryptonet ACK");
-            AckMessages.Add(0x20, "TRANSEC Update ACK");
-            AckMessages.Add(0xFF, "Key Rollover Response");
-            AckMessages.Add(0x43, "Zeroize ACK");
-            AckMessages.Add(0x46, "Reset Crypto ACK");
-            AckMessages.Add(0x63, "Get IBIT ACK");
+            AckMessages.Add(AVAILABLITY_ALERT_MID, "Availability Alert ACK");
+            AckMessages.Add(SET_CRYPTO_OPERATING_MODE_MID, "Crypto Operating Mode ACK");
+            AckMessages.Add(RUN_IBIT_REQUEST_MID, "Run IBIT ACK");
+            AckMessages.Add(SET_CRYPTONET_REQUEST_MID, "Cryptonet ACK");
+            AckMessages.Add(TRANSEC_UPDATE_MID, "TRANSEC Update ACK");
+            AckMessages.Add(KEY_ROLLOVER_RESPONSE, "Key Rollover Response");
+            AckMessages.Add(ZEROIZE_REQUEST_MID, "Zeroize ACK");
+            AckMessages.Add(RESET_CRYPTO_REQUEST_MID, "Reset Crypto ACK");
+            AckMessages.Add(GET_IBIT_RESULTS_REQUEST_MID, "Get IBIT ACK");
         }
         public static void SetupCommandMessages()
         {
             CommandMessages.Clear();
 
-            CommandMessages.Add(0x65, "Get Crypto Status");
-            CommandMessages.Add(0x45, "Set Cryptonet");
-            CommandMessages.Add(0x42, "Set Crypto Operation Mode");
+            CommandMessages.Add(GET_CRYPTO_STATUS_REQUEST_MID, "Get Crypto Status");
+            CommandMessages.Add(SET_CRYPTONET_REQUEST_MID, "Set Cryptonet");
+            CommandMessages.Add(SET_CRYPTO_OPERATING_MODE_MID, "Set Crypto Operation Mode");
 
-            CommandMessages.Add(0x00, "PG Interrogation Encrypt");
-            CommandMessages.Add(0x04, "PG Interrogation Decrypt");
-            CommandMessages.Add(0x05, "PG Report Decrypt");
-            CommandMessages.Add(0x08, "ID Reply Encrypt");
-            CommandMessages.Add(0x09, "Data Reply Encrypt");
-            CommandMessages.Add(0x01, "PG Report Encrypt");
-            CommandMessages.Add(0x21, "Generate TRANSEC");
-            CommandMessages.Add(0xFF, "TRANSEC Update ACK");	   //It is used as an ACK but not included in the ICD
-            CommandMessages.Add(0x41, "Set Time of Day");
-            CommandMessages.Add(0x60, "Get Time of Day");
-            CommandMessages.Add(0x61, "Get Mission Data");
-            CommandMessages.Add(0x62, "Get Key and Fill Status");
-            CommandMessages.Add(0x64, "Get Versions");
+            CommandMessages.Add(PG_INTERROGATION_ENCRYPT_REQUEST_MID, "PG Interrogation Encrypt");
+            CommandMessages.Add(PG_INTERROGATION_DECRYPT_REQUEST_MID, "PG Interrogation Decrypt");
+            CommandMessages.Add(PG_REPORT_DECRYPT_REQUEST_MID, "PG Report Decrypt");
+            CommandMessages.Add(ID_REPLY_ENCRYPT_REQUEST_MID, "ID Reply Encrypt");
+            CommandMessages.Add(DATA_REPLY_ENCRYPT_REQUEST_MID, "Data Reply Encrypt");
+            CommandMessages.Add(PG_REPORT_ENCRYPT_REQUEST_MID, "PG Report Encrypt");
+            CommandMessages.Add(GENERATE_TRANSEC_REQUEST_MID, "Generate TRANSEC");
+            CommandMessages.Add(TRANSEC_UPDATE_ACK_MID, "TRANSEC Update ACK");	   //It is used as an ACK but not included in the ICD
+            CommandMessages.Add(SET_TIME_OF_DAY_REQUEST_MID, "Set Time of Day");
+            CommandMessages.Add(GET_TIME_OF_DAY_REQUEST_MID, "Get Time of Day");
+            CommandMessages.Add(GET_MISSION_DATA_REQUEST_MID, "Get Mission Data");
+            CommandMessages.Add(GET_KEY_AND_FILL_STATUS_REQUEST_MID, "Get Key and Fill Status");
+            CommandMessages.Add(GET_VERSIONS_REQUEST_MID, "Get Versions");
 
-            CommandMessages.Add(0x75, "Get Crypto Status Response");
-            CommandMessages.Add(0x80, "Availability Alert");
-            CommandMessages.Add(0x51, "Set Time of Day Response");
-            CommandMessages.Add(0x70, "Get Time of Day Response");
-            CommandMessages.Add(0x71, "Get Mission Data Response");
-            CommandMessages.Add(0x11, "PG Report Encrypt Response");
-            CommandMessages.Add(0x14, "PG Interrogation Decrypt Response");
-            CommandMessages.Add(0x10, "PG Interrogation Encrypt Response");
-            CommandMessages.Add(0x18, "ID Reply Encrpyt Response");
-            CommandMessages.Add(0x19, "Data Reply Encrpyt Response");
-            CommandMessages.Add(0x15, "PG Report Decrypt Response");
-            CommandMessages.Add(0x20, "TRANSEC Update");
-            CommandMessages.Add(0x31, "Generate TRANSEC Response");
-            CommandMessages.Add(0x72, "Get Key and Fill Status Response");
-            CommandMessages.Add(0x74, "Get Versions Response");
-            CommandMessages.Add(0x73, "Get IBIT Results Response");
-            CommandMessages.Add(0xFA, "Unavailable NAK");
-            CommandMessages.Add(0xFB, "Illegal Operation NAK");
-            CommandMessages.Add(0xFC, "Busy NAK");
-            CommandMessages.Add(0xFD, "Message Error NAK");
-            CommandMessages.Add(0xFE, "Crc16 Error NAK");
-            CommandMessages.Add(0x44, "Run IBIT");
-            CommandMessages.Add(0x63, "Get IBIT Results");
-            CommandMessages.Add(0x43, "Zeroize");
-            CommandMessages.Add(0x46, "Reset Crypto");
-            CommandMessages.Add(0x56, "Get KIV TestAdapter Info");
-            CommandMessages.Add(0x57, "Get KIV TestAdapter Info Response");
-            CommandMessages.Add(0xE1, "Get Status Update");
-            CommandMessages.Add(0xE2, "Set Test Adapter Outputs");
-            CommandMessages.Add(0xE5, "Set Power Zeroize Pulse");
-            CommandMessages.Add(0xE7, "Power Up With Zeroize Pulse");
-            CommandMessages.Add(0xE8, "Go No Go Loop");
-            CommandMessages.Add(0xF0, "User Defined Message");
-            CommandMessages.Add(0xEA, "Get Firmware Version");
-            CommandMessages.Add(0xEE, "Get Firmware Version Response");
-            CommandMessages.Add(0x40, "Key Rollover Request");
-            CommandMessages.Add(0x0A, "Reply Decrypt");
-            CommandMessages.Add(0x1A, "Reply Decrypt Response");
+            CommandMessages.Add(GET_CRYPTO_STATUS_RESPONSE_MID, "Get Crypto Status Response");
+            CommandMessages.Add(AVAILABLITY_ALERT_MID, "Availability Alert");
+            CommandMessages.Add(SET_TIME_OF_DAY_RESPONSE_MID, "Set Time of Day Response");
+            CommandMessages.Add(GET_TIME_OF_DAY_RESPONSE_MID, "Get Time of Day Response");
+            CommandMessages.Add(GET_MISSION_DATA_RESPONSE_MID, "Get Mission Data Response");
+            CommandMessages.Add(PG_REPORT_ENCRYPT_RESPONSE_MID, "PG Report Encrypt Response");
+            CommandMessages.Add(PG_INTERROGATION_DECRYPT_RESPONSE_MID, "PG Interrogation Decrypt Response");
+            CommandMessages.Add(PG_INTERROGATION_ENCRYPT_RESPONSE_MID, "PG Interrogation Encrypt Response");
+            CommandMessages.Add(ID_REPLY_ENCRYPT_RESPONSE_MID, "ID Reply Encrpyt Response");
+            CommandMessages.Add(DATA_REPLY_ENCRYPT_RESPONSE_MID, "Data Reply Encrpyt Response");
+            CommandMessages.Add(PG_REPORT_DECRYPT_RESPONSE_MID, "PG Report Decrypt Response");
+            CommandMessages.Add(TRANSEC_UPDATE_MID, "TRANSEC Update");
+            CommandMessages.Add(GENERATE_TRANSEC_RESPONSE_MID, "Generate TRANSEC Response");
+            CommandMessages.Add(GET_KEY_AND_FILL_STATUS_RESPONSE_MID, "Get Key and Fill Status Response");
+            CommandMessages.Add(GET_VERSIONS_RESPONSE_MID, "Get Versions Response");
+            CommandMessages.Add(GET_IBIT_RESULTS_RESPONSE_MID, "Get IBIT Results Response");
+            CommandMessages.Add(UNAVAILABLE_NAK_MID, "Unavailable NAK");
+            CommandMessages.Add(ILLEGAL_OP_NAK_MID, "Illegal Operation NAK");
+            CommandMessages.Add(BUSY_NAK_MID, "Busy NAK");
+            CommandMessages.Add(MESSAGE_ERROR_NAK_MID, "Message Error NAK");
+            CommandMessages.Add(CRC_ERROR_NAK_MID, "Crc16 Error NAK");
+            CommandMessages.Add(RUN_IBIT_REQUEST_MID, "Run IBIT");
+            CommandMessages.Add(GET_IBIT_RESULTS_REQUEST_MID, "Get IBIT Results");
+            CommandMessages.Add(ZEROIZE_REQUEST_MID, "Zeroize");
+            CommandMessages.Add(RESET_CRYPTO_REQUEST_MID, "Reset Crypto");
+            CommandMessages.Add(GET_KIV_TESTADAPTER_INFO_REQUEST, "Get KIV TestAdapter Info");
+            CommandMessages.Add(GET_KIV_TESTADAPTER_INFO_RESPONSE, "Get KIV TestAdapter Info Response");
+            CommandMessages.Add(GET_STATUS_UPDATE_MID, "Get Status Update");
+            CommandMessages.Add(SET_OUTPUTS_MID, "Set Test Adapter Outputs");
+            CommandMessages.Add(ZEROIZE_PULSE_MID, "Set Power Zeroize Pulse");
+            CommandMessages.Add(POWER_UP_WITH_ZERO_PULSE_MID, "Power Up With Zeroize Pulse");
+            CommandMessages.Add(GO_NO_GO_LOOP_MID, "Go No Go Loop");
+            CommandMessages.Add(MANUAL_MESSAGE, "User Defined Message");
+            CommandMessages.Add(GET_FW_VERSION_REQUEST_MID, "Get Firmware Version");
+            CommandMessages.Add(GET_FW_VERSION_RESPONSE_MID, "Get Firmware Version Response");
+            CommandMessages.Add(KEY_ROLLOVER_REQUEST, "Key Rollover Request");
+            CommandMessages.Add(REPLY_DECRYPT_REQUEST_MID, "Reply Decrypt");
+            CommandMessages.Add(REPLY_DECRYPT_RESPONSE_MID, "Reply Decrypt Response");
         }
 
         public static void SetupKivStatusMessages()
         {
             KivStatusMessages.Clear();
-            KivStatusMessages.Add(16, "Crc16 Error");
-            KivStatusMessages.Add(18, "RGMII Timeout");
-            KivStatusMessages.Add(19, "Alert Exception");
-            KivStatusMessages.Add(17, "Initialization Complete");
-            KivStatusMessages.Add(48, "PTD Active");
-            KivStatusMessages.Add(20, "Status Update");
-            KivStatusMessages.Add(25, "Host Zeroize Pulse Width");
+            KivStatusMessages.Add(FP2PS_COMMAND_CRCERROR, "Crc16 Error");
+            KivStatusMessages.Add(FP2PS_COMMAND_RGMII_TIMEOUT, "RGMII Timeout");
+            KivStatusMessages.Add(FP2PS_COMMAND_ALERT_EXCEPTION, "Alert Exception");
+            KivStatusMessages.Add(FP2PS_COMMAND_INIT_COMPLETE, "Initialization Complete");
+            KivStatusMessages.Add(FP2PS_COMMAND_PTDACTIVE, "PTD Active");
+            KivStatusMessages.Add(FP2PS_COMMAND_STATUS_UPDATE, "Status Update");
+            KivStatusMessages.Add(FP2PS_HOST_ZEROIZE_A_PULSE_WIDTH, "Host Zeroize Pulse Width");
         }
 
         public static void SetupAlertIds()
         {
             AlertIds.Clear();
-            AlertIds.Add(10, "Zeroize");
-            AlertIds.Add(1, "Invalid Message");
-            AlertIds.Add(3, "Bypass Threshold Reached");
-            AlertIds.Add(4, "Circuit Created");
-            AlertIds.Add(5, "Circuit Deleted");
-            AlertIds.Add(7, "Key Filled");
-            AlertIds.Add(12, "Invalid PDU Sequence");
-            AlertIds.Add(13, "Port Error");
-            AlertIds.Add(15, "System Alarm Occurred");
-            AlertIds.Add(16, "Startup");
-            AlertIds.Add(17, "Bypass Content Failure");
-            AlertIds.Add(18, "Bypass Content Threshold");
-            AlertIds.Add(19, "Bypass Bandwidth Failure");
-            AlertIds.Add(20, "Bypass Bandwidth Threshold Failure");
-            AlertIds.Add(21, "Bypass Processing Failure");
-            AlertIds.Add(22, "Bypass Fill Failed");
-            AlertIds.Add(25, "PT2CM File Download");
-            AlertIds.Add(26, "Alarm Check Sequence Completed");
-            AlertIds.Add(29, "VC Access Control Violation");
-            AlertIds.Add(31, "Fill BUS Load Failure");
-            AlertIds.Add(34, "Multipart Control PDU Too Large");
-            AlertIds.Add(42, "Rollback Check Val");
-            AlertIds.Add(46, "Fillport Configuration Changed");
-            AlertIds.Add(47, "Boot Fallback Occurred");
-            AlertIds.Add(78, "Boot Image Activity");
-            AlertIds.Add(85, "Fill Device Set Time");
-            AlertIds.Add(86, "Fill Device Package Store");
+            AlertIds.Add(ALERT_ZEROIZE, "Zeroize");
+            AlertIds.Add(ALERT_INVALID_MSG, "Invalid Message");
+            AlertIds.Add(ALERT_BYPASS_THRES_REACHED, "Bypass Threshold Reached");
+            AlertIds.Add(ALERT_CIRCUIT_CREATED, "Circuit Created");
+            AlertIds.Add(ALERT_CIRCUIT_DELETED, "Circuit Deleted");
+            AlertIds.Add(ALERT_KEY_FILLED, "Key Filled");
+            AlertIds.Add(ALERT_INVALID_PDU_SEQUENCE, "Invalid PDU Sequence");
+            AlertIds.Add(ALERT_PORT_ERROR, "Port Error");
+            AlertIds.Add(ALERT_SYSTEM_ALARM_OCCURRED, "System Alarm Occurred");
+            AlertIds.Add(ALERT_STARTUP, "Startup");
+            AlertIds.Add(ALERT_BYPASS_CONTENT_FAILURE, "Bypass Content Failure");
+            AlertIds.Add(ALERT_BYPASS_CONTENT_THRES, "Bypass Content Threshold");
+            AlertIds.Add(ALERT_BYPASS_BANDWIDTH_FAIL, "Bypass Bandwidth Failure");
+            AlertIds.Add(ALERT_BYPASS_BANDWIDTH_THRES_FAIL, "Bypass Bandwidth Threshold Failure");
+            AlertIds.Add(ALERT_BYPASS_PROCESSING_FAIL, "Bypass Processing Failure");
+            AlertIds.Add(ALERT_BYPASS_FILL_FAILED, "Bypass Fill Failed");
+            AlertIds.Add(ALERT_PT2CM_FILE_DOWNLOAD, "PT2CM File Download");
+            AlertIds.Add(ALERT_ALARM_CHECK_SEQ_COMPLETED, "Alarm Check Sequence Completed");
+            AlertIds.Add(ALERT_VC_ACCESS_CTRL_VIOLATION, "VC Access Control Violation");
+            AlertIds.Add(ALERT_FILL_BUS_LOAD_FAIL, "Fill BUS Load Failure");
+            AlertIds.Add(ALERT_MULTIPART_CTRL_PDU_TOO_LRG, "Multipart Control PDU Too Large");
+            AlertIds.Add(ALERT_ROLLBACK_CHECK_VAL, "Rollback Check Val");
+            AlertIds.Add(ALERT_FILL_PORT_CONFIG_CHANGED, "Fillport Configuration Changed");
+            AlertIds.Add(ALERT_BOOT_FALLBACK_OCCURRED, "Boot Fallback Occurred");
+            AlertIds.Add(ALERT_BOOT_IMAGE_ACTIVITY, "Boot Image Activity");
+            AlertIds.Add(ALERT_FILL_DEVICE_SET_TIME, "Fill Device Set Time");
+            AlertIds.Add(ALERT_FILL_DEVICE_PACKAGE_STORE, "Fill Device Package Store");
         }
 
         public static void SetupAlertSources()
         {
             AlertSources.Clear();
-            AlertSources.Add(2, "FP");
-            AlertSources.Add(1, "SPM");
+            AlertSources.Add(ALERT_SOURCE_FP, "FP");
+            AlertSources.Add(ALERT_SOURCE_SPM, "SPM");
         }
 
         public static void SetupKIVTestAdapterInfoCommands()

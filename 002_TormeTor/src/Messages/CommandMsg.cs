@@ -122,7 +122,7 @@ namespace TormeTor.Messages
                 var message = "Unknown Command";
                 try
                 {
-                    if (CommandValue == 0xFF)
+                    if (CommandValue == Globals.ACK_MSG_MID)
                     {
                         var ackValue = lstHexValues[1];
                         if (Globals.AckMessages.TryGetValue(ackValue, out var msg))

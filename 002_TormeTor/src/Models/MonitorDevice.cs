@@ -222,25 +222,25 @@ namespace TormeTor.Models
             // Create a message object based on the command code.
             CommandMsg msg;
 
-            if (cmdValue == 0x75)
+            if (cmdValue == Globals.GET_CRYPTO_STATUS_RESPONSE_MID)
                 msg = new GetCryptoStatusMsg(payloadBuffer.ToArray());
-            else if (cmdValue == 0x80)
+            else if (cmdValue == Globals.AVAILABLITY_ALERT_MID)
                 msg = new AvailabilityAlertMsg(payloadBuffer.ToArray());
-            else if (cmdValue == 0x72)
+            else if (cmdValue == Globals.GET_KEY_AND_FILL_STATUS_RESPONSE_MID)
                 msg = new GetKeyFillMsg(payloadBuffer.ToArray());
-            else if (cmdValue == 0x70)
+            else if (cmdValue == Globals.GET_TIME_OF_DAY_RESPONSE_MID)
                 msg = new GetTimeOfDayMsg(payloadBuffer.ToArray());
-            else if (cmdValue == 0x20)
+            else if (cmdValue == Globals.TRANSEC_UPDATE_MID)
                 msg = new TransecUpdateMsg(payloadBuffer.ToArray());
-            else if (cmdValue == 0x00)
+            else if (cmdValue == Globals.PG_INTERROGATION_ENCRYPT_REQUEST_MID)
                 msg = new PGInterrogationEncryptRequestMsg(payloadBuffer.ToArray());
-            else if (cmdValue == 0x74)
+            else if (cmdValue == Globals.GET_VERSIONS_RESPONSE_MID)
                 msg = new GetVersionsMsg(payloadBuffer.ToArray());
-            else if (cmdValue == 0x10)
+            else if (cmdValue == Globals.PG_INTERROGATION_ENCRYPT_RESPONSE_MID)
                 msg = new PgInterrogationEncryptResponseMsg(payloadBuffer.ToArray());
-            else if (cmdValue == 0x41)
+            else if (cmdValue == Globals.SET_TIME_OF_DAY_REQUEST_MID)
                 msg = new SetTimeOfDayMsg(payloadBuffer.ToArray());
-            else if (cmdValue == 0x73)
+            else if (cmdValue == Globals.GET_IBIT_RESULTS_RESPONSE_MID)
                 msg = new GetIbitResultsResponse(payloadBuffer.ToArray());
             else
                 msg = new CommandMsg(payloadBuffer.ToArray());

@@ -92,7 +92,7 @@ namespace TormeTor.Models
                 }
                 else
                 {
-                    if ((_byteList[1] != 0x10) && (_byteList[1] != 0x11) && (_byteList[1] != 0x12) && (_byteList[1] != 0x13) && (_byteList[1] != 0x14) && (_byteList[1] != 0x19) && (_byteList[1] != 0x30))
+                    if ((_byteList[1] != Globals.FP2PS_COMMAND_CRCERROR) && (_byteList[1] != Globals.FP2PS_COMMAND_INIT_COMPLETE) && (_byteList[1] != Globals.FP2PS_COMMAND_RGMII_TIMEOUT) && (_byteList[1] != Globals.FP2PS_COMMAND_ALERT_EXCEPTION) && (_byteList[1] != Globals.FP2PS_COMMAND_STATUS_UPDATE) && (_byteList[1] != Globals.FP2PS_HOST_ZEROIZE_A_PULSE_WIDTH) && (_byteList[1] != Globals.FP2PS_COMMAND_PTDACTIVE))
                     {
                         payloadLength = (ushort)((_byteList[3] << 8) + _byteList[2]);
 

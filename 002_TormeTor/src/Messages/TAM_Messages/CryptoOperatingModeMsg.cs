@@ -13,7 +13,7 @@ namespace TormeTor.Messages.TAM_Messages
         public CryptoOperatingModeMsg() : base(0x00)
         {
             Name = "Set Crypto Operation Mode";
-            CommandValue = 0x42;
+            CommandValue = Globals.SET_CRYPTO_OPERATING_MODE_MID;
             CommandRouting = 0x30;
             Source = "Host";
             Destination = "Crypto";

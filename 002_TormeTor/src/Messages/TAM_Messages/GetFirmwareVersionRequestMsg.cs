@@ -4,7 +4,7 @@ namespace TormeTor.Messages.TAM_Messages
     {
         public GetFirmwareVersionRequestMsg() : base(0x00)
         {
-            CommandValue = 0xEA;
+            CommandValue = Globals.GET_FW_VERSION_REQUEST_MID;
             CommandRouting = 0xEE;
             Name = Globals.CommandMessages[0xEA];
             PayloadLength = 0;

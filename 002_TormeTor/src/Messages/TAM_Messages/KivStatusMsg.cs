@@ -69,7 +69,7 @@ namespace TormeTor.Messages.TAM_Messages
 			{
 				try
 				{
-					if (MessageId == 0x13)
+					if (MessageId == Globals.FP2PS_COMMAND_ALERT_EXCEPTION)
 					{
 						string alertType;
 						if (Globals.AlertIds.TryGetValue(AlertId, out alertType))
@@ -118,7 +118,7 @@ namespace TormeTor.Messages.TAM_Messages
 		{
 			get
 			{
-				if (MessageId == 0x14)
+				if (MessageId == Globals.FP2PS_COMMAND_STATUS_UPDATE)
 				{
 					return InterlockStatus == false ? "0" : "1";
 				}
@@ -132,7 +132,7 @@ namespace TormeTor.Messages.TAM_Messages
 		{
 			get
 			{
-				if (MessageId == 0x14)
+				if (MessageId == Globals.FP2PS_COMMAND_STATUS_UPDATE)
 				{
 					return AccessStatus == false ? "0" : "1";
 				}
@@ -145,7 +145,7 @@ namespace TormeTor.Messages.TAM_Messages
 		{
 			get
 			{
-				if (MessageId == 0x14)
+				if (MessageId == Globals.FP2PS_COMMAND_STATUS_UPDATE)
 				{
 					return FaultStatus == false ? "0" : "1";
 				}
@@ -159,7 +159,7 @@ namespace TormeTor.Messages.TAM_Messages
 		{
 			get
 			{
-				if (MessageId == 0x14)
+				if (MessageId == Globals.FP2PS_COMMAND_STATUS_UPDATE)
 				{
 					return FaultClearA == false ? "0" : "1";
 				}
@@ -172,7 +172,7 @@ namespace TormeTor.Messages.TAM_Messages
 		{
 			get
 			{
-				if (MessageId == 0x14)
+				if (MessageId == Globals.FP2PS_COMMAND_STATUS_UPDATE)
 				{
 					return FaultClearB == false ? "0" : "1";
 				}
@@ -187,7 +187,7 @@ namespace TormeTor.Messages.TAM_Messages
 		{
 			get
 			{
-				if (MessageId == 0x14)
+				if (MessageId == Globals.FP2PS_COMMAND_STATUS_UPDATE)
 				{
 					return FaultCheckA == false ? "0" : "1";
 				}
@@ -201,7 +201,7 @@ namespace TormeTor.Messages.TAM_Messages
 		{
 			get
 			{
-				if (MessageId == 0x14)
+				if (MessageId == Globals.FP2PS_COMMAND_STATUS_UPDATE)
 				{
 					return FaultCheckB == false ? "0" : "1";
 				}
@@ -215,7 +215,7 @@ namespace TormeTor.Messages.TAM_Messages
 		{
 			get
 			{
-				if (MessageId == 0x14)
+				if (MessageId == Globals.FP2PS_COMMAND_STATUS_UPDATE)
 				{
 					return HealthStatus == false ? "0" : "1";
 				}
@@ -229,7 +229,7 @@ namespace TormeTor.Messages.TAM_Messages
 		{
 			get
 			{
-				if (MessageId == 0x14)
+				if (MessageId == Globals.FP2PS_COMMAND_STATUS_UPDATE)
 				{
 					return ZeroStatus == false ? "0" : "1";
 				}

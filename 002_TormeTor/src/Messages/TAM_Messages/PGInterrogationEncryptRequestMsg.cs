@@ -49,7 +49,7 @@ namespace TormeTor.Messages.TAM_Messages
             PayloadLength = 0x04;
             MaxPayloadLength = 0x04;
 
-            CommandValue = 0x00;
+            CommandValue = Globals.PG_INTERROGATION_ENCRYPT_REQUEST_MID;
             CommandRouting = 0x10;
             Source = "Host";
             Destination = "Crypto";

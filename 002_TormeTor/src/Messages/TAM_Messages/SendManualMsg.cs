@@ -10,7 +10,7 @@ namespace TormeTor.Messages.TAM_Messages
             PayloadLength = 0x00;           
             
             Name = "User Defined Message";
-            CommandValue = 0xF0;
+            CommandValue = Globals.MANUAL_MESSAGE;
             CommandRouting = 0x20;
             Source = "Host";
             Destination = "Crypto";

@@ -48,7 +48,7 @@ namespace TormeTor.Messages.TAM_Messages
                 public SetCryptoNetRequestMsg() : base(0x00)
                 {
                         CommandRouting = 0x30;
-                        CommandValue = 0x45;
+                        CommandValue = Globals.SET_CRYPTONET_REQUEST_MID;
                         PayloadLength = 0x01;
                         MaxPayloadLength = 0x01;
                 }

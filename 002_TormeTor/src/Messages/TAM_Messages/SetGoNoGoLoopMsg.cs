@@ -54,7 +54,7 @@ namespace TormeTor.Messages.TAM_Messages
         {
             PayloadLength = 6;
             Name = "Set Go No Go Loop";
-            CommandValue = 0xE8; //232
+            CommandValue = Globals.GO_NO_GO_LOOP_MID;
             CommandRouting = 0xEE;
             Source = "Host";
             Destination = "Crypto";

@@ -52,7 +52,7 @@ namespace TormeTor.Messages.TAM_Messages
         {
             PayloadLength = 0x06;
             Name = "Set Power Zeroize Pulse";
-            CommandValue = 0xE7; //231
+            CommandValue = Globals.POWER_UP_WITH_ZERO_PULSE_MID;
             CommandRouting = 0xEE;
             Source = "Host";
             Destination = "Crypto";

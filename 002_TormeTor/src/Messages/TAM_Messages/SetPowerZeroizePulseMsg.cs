@@ -28,7 +28,7 @@ namespace TormeTor.Messages.TAM_Messages
         {            
             PayloadLength = 0x02;
             Name = "Set Power Zeroize Pulse";
-            CommandValue = 0xE5; //229
+            CommandValue = Globals.ZEROIZE_PULSE_MID;
             CommandRouting = 0xEE;
             Source = "Host";
             Destination = "Crypto";

@@ -138,7 +138,7 @@ namespace TormeTor.Messages.TAM_Messages
         /// <param name="sendInvalidTime"> </param>
         public SetTimeOfDayMsg(bool sendInvalidTime = false) : base(0)
         {
-            CommandValue = 0x41; //65
+            CommandValue = Globals.SET_TIME_OF_DAY_REQUEST_MID;
             CommandRouting = 0x10;
             MaxPayloadLength = 8;
             _sendInvalidTime = sendInvalidTime;

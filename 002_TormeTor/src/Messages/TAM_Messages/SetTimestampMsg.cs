@@ -42,7 +42,7 @@ namespace TormeTor.Messages.TAM_Messages
         /// </summary>
         public SetTimestampMsg() : base(0)
         {
-            CommandValue = 0xE3; //227
+            CommandValue = Globals.SET_TIMESTAMP_MID;
             CommandRouting = 0xEE;
             MaxPayloadLength = 8;
         }

@@ -288,7 +288,7 @@ namespace TormeTor.Messages.TAM_Messages
 
         private void SetMessageFields(TestAdapterStatusMsg tasu)
         {
-            CommandValue = 0xE2; // 226;
+            CommandValue = Globals.SET_OUTPUTS_MID;
             CommandRouting = 0xEE;
             MaxPayloadLength = 7;
 

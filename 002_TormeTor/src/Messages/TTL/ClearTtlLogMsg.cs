@@ -10,7 +10,7 @@ namespace TormeTor.Messages.TTL
         /// </summary>
         public ClearTtlLogMsg() : base()
         {
-            this.CommandValue = 0x07;
+            this.CommandValue = TtlMessages.CLEAR_TTL_LOG;
             this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
             ProcessData();
         }

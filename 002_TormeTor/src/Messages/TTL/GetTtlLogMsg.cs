@@ -10,7 +10,7 @@ namespace TormeTor.Messages.TTL
         /// </summary>
         public GetTtlLogMsg() : base()
         {
-            this.CommandValue = 0x06;
+            this.CommandValue = TtlMessages.GET_TTL_LOG;
             this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
             ProcessData();
         }

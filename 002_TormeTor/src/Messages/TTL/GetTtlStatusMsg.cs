@@ -10,7 +10,7 @@ namespace TormeTor.Messages.TTL
         /// </summary>
         public GetTtlStatusMsg() : base()
         {
-            this.CommandValue = 0x05;
+            this.CommandValue = TtlMessages.GET_TTL_STATUS;
             this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
             ProcessData();
         }

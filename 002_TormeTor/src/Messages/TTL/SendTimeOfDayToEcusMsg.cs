@@ -10,7 +10,7 @@ namespace TormeTor.Messages.TTL
         /// </summary>
         public SendTimeOfDayToEcusMsg() : base()
         {
-            this.CommandValue = 0x04;
+            this.CommandValue = TtlMessages.SET_TIME_OF_DAY_TO_ECUS;
             this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
             ProcessData();
         }

@@ -36,7 +36,7 @@ namespace TormeTor.Messages.TTL
         /// </summary>
         public SetEcuDs101BusAddressesMsg() : base()
         {
-            this.CommandValue = 3;
+            this.CommandValue = TtlMessages.SET_ECU_DS101_BUS_ADDRESSES;
             this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
             payloadLength = 1;
         }

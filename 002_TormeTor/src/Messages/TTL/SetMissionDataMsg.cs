@@ -30,7 +30,7 @@ namespace TormeTor.Messages.TTL
         /// </summary>
         public SetMissionDataMsg() : base()
         {
-            this.CommandValue = 2;
+            this.CommandValue = TtlMessages.SET_MISSION_DATA;
             this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
             ProcessData();
         }

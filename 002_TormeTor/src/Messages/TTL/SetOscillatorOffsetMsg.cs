@@ -12,7 +12,7 @@ namespace TormeTor.Messages.TTL
         /// <param name="offsetValue">oscillator offset value </param>
         public SetOscillatorOffsetMsg(byte offsetValue) : base()
         {
-            this.CommandValue = 0x0D;
+            this.CommandValue = TtlMessages.SET_OSCILLATOR_OFFET_VALUE;
             this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
             this._offsetValue = offsetValue;
             ProcessData();

@@ -10,7 +10,7 @@ namespace TormeTor.Messages.TTL
         /// </summary>
         public SetShipModeMsg() : base()
         {
-            this.CommandValue = 0x0c;
+            this.CommandValue = TtlMessages.ENTER_SHIP_MODE;
             this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
             this.MaxPayloadLength = 0; // PayLoadLength has to be set before we call process data, since it's dependent on payload length.
             ProcessData();

@@ -23,7 +23,7 @@ namespace TormeTor.Messages.TTL
         /// <param name="timeSource">source of the time</param>
         public SetTimeOfDayMsg(DateTime dtToSet, byte timeSource=0)
         {
-            this.CommandValue = 1;
+            this.CommandValue = TtlMessages.SET_TIME_OF_DAY;
             this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
             this._currentYear = (byte)(dtToSet.Year % 100);
             this._currentMonth = (byte)(dtToSet.Month);

@@ -15,7 +15,7 @@ namespace TormeTor.Messages.TTL
         /// <param name="serialNumber">TTL Serial Number</param>
         public SetTtlSerialNumberMsg(string serialNumber)
         {
-            this.CommandValue = 0x0A;
+            this.CommandValue = TtlMessages.SET_SERIAL_NUMBER;
             this.Name = TtlMessages.TtlMessageDefinitions[this.CommandValue];
             this._serialNumber = serialNumber;
             this.MaxPayloadLength = 14; // Max payload length has to be set before calling ProcessData since that function is dependent on the max paylaod length.

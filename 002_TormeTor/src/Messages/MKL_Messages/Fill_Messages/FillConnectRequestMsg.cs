@@ -37,8 +37,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x65;
-            Name = MklMessages.MklMessageDefinitions[0x65];
+            CommandValue = MklMessages.JAPPID_FILL_CONNECT_REQUEST;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_CONNECT_REQUEST];
             MaxPayloadLength = 1;
             SetCommandData();
         }

@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x66;
-            Name = MklMessages.MklMessageDefinitions[0x66];
+            CommandValue = MklMessages.JAPPID_FILL_DISCONNECT_REQUEST;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_DISCONNECT_REQUEST];
             MaxPayloadLength = 0;
         }
     }

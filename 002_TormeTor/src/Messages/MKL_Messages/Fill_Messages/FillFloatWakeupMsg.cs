@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x35;
-            Name = MklMessages.MklMessageDefinitions[0x35];
+            CommandValue = MklMessages.JAPPID_FILL_FLOAT_WAKEUP;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_FLOAT_WAKEUP];
             MaxPayloadLength = 0;
         }
     }

@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x29;
-            Name = MklMessages.MklMessageDefinitions[0x29];
+            CommandValue = MklMessages.JAPPID_FILL_GET_BAUD;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_BAUD];
             MaxPayloadLength = 0;
             SetCommandData();
         }

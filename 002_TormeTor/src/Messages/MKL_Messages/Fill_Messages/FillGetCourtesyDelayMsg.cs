@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x5E;
-            Name = MklMessages.MklMessageDefinitions[0x5E];
+            CommandValue = MklMessages.JAPPID_FILL_GET_COURTESY_DELAY;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_COURTESY_DELAY];
             MaxPayloadLength = 0;
         }
     }

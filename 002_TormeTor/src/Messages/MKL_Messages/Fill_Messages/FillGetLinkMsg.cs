@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 100;
-            Name = MklMessages.MklMessageDefinitions[100];
+            CommandValue = MklMessages.JAPPID_FILL_GET_LINK;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_LINK];
             MaxPayloadLength = 0;
         }
     }

@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x54;
-            Name = MklMessages.MklMessageDefinitions[0x54];
+            CommandValue = MklMessages.JAPPID_FILL_GET_MAX_FRAME_TRANSMIT_COUNT;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_MAX_FRAME_TRANSMIT_COUNT];
             MaxPayloadLength = 0;
         }
     }

@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x56;
-            Name = MklMessages.MklMessageDefinitions[0x56];
+            CommandValue = MklMessages.JAPPID_FILL_GET_MAX_OUTSTANDING;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_MAX_OUTSTANDING];
             MaxPayloadLength = 0;
         }
     }

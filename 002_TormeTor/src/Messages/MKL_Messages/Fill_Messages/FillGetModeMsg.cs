@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x2E;
-            Name = MklMessages.MklMessageDefinitions[0x2E];
+            CommandValue = MklMessages.JAPPID_FILL_GET_MODE;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_MODE];
             MaxPayloadLength = 0;
             SetCommandData();
         }

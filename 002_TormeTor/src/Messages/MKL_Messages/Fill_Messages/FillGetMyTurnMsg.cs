@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x60;
-            Name = MklMessages.MklMessageDefinitions[0x60];
+            CommandValue = MklMessages.JAPPID_FILL_GET_MY_TURN;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_MY_TURN];
             MaxPayloadLength = 0;
         }
     }

@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x52;
-            Name = MklMessages.MklMessageDefinitions[0x52];
+            CommandValue = MklMessages.JAPPID_FILL_GET_OTHER_ADDRESS;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_OTHER_ADDRESS];
             MaxPayloadLength = 0;
         }
     }

@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 98;
-            Name = MklMessages.MklMessageDefinitions[98];
+            CommandValue = MklMessages.JAPPID_FILL_GET_READY;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_READY];
             MaxPayloadLength = 0;
         }
     }

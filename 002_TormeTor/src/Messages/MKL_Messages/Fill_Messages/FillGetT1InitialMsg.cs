@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 88;
-            Name = MklMessages.MklMessageDefinitions[88];
+            CommandValue = MklMessages.JAPPID_FILL_GET_T1_INITIAL;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_T1_INITIAL];
             MaxPayloadLength = 0;
         }
     }

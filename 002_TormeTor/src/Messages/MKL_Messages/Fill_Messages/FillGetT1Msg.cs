@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 90;
-            Name = MklMessages.MklMessageDefinitions[90];
+            CommandValue = MklMessages.JAPPID_FILL_GET_T1;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_T1];
             MaxPayloadLength = 0;
         }
     }

@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 92;
-            Name = MklMessages.MklMessageDefinitions[92];
+            CommandValue = MklMessages.JAPPID_FILL_GET_T2;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_T2];
             MaxPayloadLength = 0;
         }
     }

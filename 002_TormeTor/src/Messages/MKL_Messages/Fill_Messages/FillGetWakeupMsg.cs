@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x36;
-            Name = MklMessages.MklMessageDefinitions[0x36];
+            CommandValue = MklMessages.JAPPID_FILL_GET_WAKEUP;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_GET_WAKEUP];
             MaxPayloadLength = 0;
         }
     }

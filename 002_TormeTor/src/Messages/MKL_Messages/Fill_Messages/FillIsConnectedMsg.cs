@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x68;
-            Name = MklMessages.MklMessageDefinitions[0x68];
+            CommandValue = MklMessages.JAPPID_FILL_IS_CONNECTED;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_IS_CONNECTED];
             MaxPayloadLength = 0;
         }
     }

@@ -15,8 +15,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x69;
-            Name = MklMessages.MklMessageDefinitions[0x69];
+            CommandValue = MklMessages.JAPPID_FILL_IS_TRANSFER_AVAILABLE;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_IS_TRANSFER_AVAILABLE];
             MaxPayloadLength = 0;
         }
     }

@@ -37,8 +37,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x2A;
-            Name = MklMessages.MklMessageDefinitions[0x2A];
+            CommandValue = MklMessages.JAPPID_FILL_SET_ALL_OFF;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_ALL_OFF];
             MaxPayloadLength = 1;
             SetCommandData();
         }

@@ -40,8 +40,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x28;
-            Name = MklMessages.MklMessageDefinitions[0x28];
+            CommandValue = MklMessages.JAPPID_FILL_SET_BAUD;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_BAUD];
             MaxPayloadLength = 4;
             SetCommandData();
         }

@@ -40,8 +40,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x5D;
-            Name = MklMessages.MklMessageDefinitions[0x5D];
+            CommandValue = MklMessages.JAPPID_FILL_SET_COURTESY_DELAY;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_COURTESY_DELAY];
             MaxPayloadLength = 4;
             SetCommandData();
         }

@@ -37,8 +37,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x2B;
-            Name = MklMessages.MklMessageDefinitions[0x2B];
+            CommandValue = MklMessages.JAPPID_FILL_SET_DS101;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_DS101];
             MaxPayloadLength = 1;
             SetCommandData();
         }

@@ -69,8 +69,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x32;
-            Name = MklMessages.MklMessageDefinitions[0x32];
+            CommandValue = MklMessages.JAPPID_FILL_SET_LED;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_LED];
             MaxPayloadLength = 3;
             SetCommandData();
         }

@@ -37,8 +37,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x63;
-            Name = MklMessages.MklMessageDefinitions[0x63];
+            CommandValue = MklMessages.JAPPID_FILL_SET_LINK;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_LINK];
             MaxPayloadLength = 1;
             SetCommandData();
         }

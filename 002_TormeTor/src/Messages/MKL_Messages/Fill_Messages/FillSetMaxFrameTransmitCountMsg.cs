@@ -40,8 +40,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x53;
-            Name = MklMessages.MklMessageDefinitions[0x53];
+            CommandValue = MklMessages.JAPPID_FILL_SET_MAX_FRAME_TRANSMIT_COUNT;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_MAX_FRAME_TRANSMIT_COUNT];
             MaxPayloadLength = 4;
             SetCommandData();
         }

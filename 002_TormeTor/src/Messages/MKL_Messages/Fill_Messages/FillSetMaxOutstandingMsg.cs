@@ -40,8 +40,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x55;
-            Name = MklMessages.MklMessageDefinitions[0x55];
+            CommandValue = MklMessages.JAPPID_FILL_SET_MAX_OUTSTANDING;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_MAX_OUTSTANDING];
             MaxPayloadLength = 4;
             SetCommandData();
         }

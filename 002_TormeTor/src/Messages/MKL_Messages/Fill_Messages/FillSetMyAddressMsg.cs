@@ -37,8 +37,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x4F;
-            Name = MklMessages.MklMessageDefinitions[0x4F];
+            CommandValue = MklMessages.JAPPID_FILL_SET_MY_ADDRESS;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_MY_ADDRESS];
             MaxPayloadLength = 1;
             SetCommandData();
         }

@@ -37,8 +37,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x5F;
-            Name = MklMessages.MklMessageDefinitions[0x5F];
+            CommandValue = MklMessages.JAPPID_FILL_SET_MY_TURN;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_MY_TURN];
             MaxPayloadLength = 1;
             SetCommandData();
         }

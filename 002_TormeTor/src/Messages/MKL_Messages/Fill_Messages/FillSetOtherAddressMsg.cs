@@ -37,8 +37,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x51;
-            Name = MklMessages.MklMessageDefinitions[0x51];
+            CommandValue = MklMessages.JAPPID_FILL_SET_OTHER_ADDRESS;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_OTHER_ADDRESS];
             MaxPayloadLength = 1;
             SetCommandData();
         }

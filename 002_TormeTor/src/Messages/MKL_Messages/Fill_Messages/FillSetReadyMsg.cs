@@ -37,8 +37,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x61;
-            Name = MklMessages.MklMessageDefinitions[0x61];
+            CommandValue = MklMessages.JAPPID_FILL_SET_READY;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_READY];
             MaxPayloadLength = 1;
             SetCommandData();
         }

@@ -40,8 +40,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x57;
-            Name = MklMessages.MklMessageDefinitions[0x57];
+            CommandValue = MklMessages.JAPPID_FILL_SET_T1_INITIAL;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_T1_INITIAL];
             MaxPayloadLength = 4;
             SetCommandData();
         }

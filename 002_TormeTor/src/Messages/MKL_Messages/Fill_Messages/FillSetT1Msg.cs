@@ -40,8 +40,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x59;
-            Name = MklMessages.MklMessageDefinitions[0x59];
+            CommandValue = MklMessages.JAPPID_FILL_SET_T1;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_T1];
             MaxPayloadLength = 4;
             SetCommandData();
         }

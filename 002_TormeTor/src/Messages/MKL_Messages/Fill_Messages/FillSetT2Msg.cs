@@ -40,8 +40,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x5B;
-            Name = MklMessages.MklMessageDefinitions[0x5B];
+            CommandValue = MklMessages.JAPPID_FILL_SET_T2;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_T2];
             MaxPayloadLength = 4;
             SetCommandData();
         }

@@ -37,8 +37,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x34;
-            Name = MklMessages.MklMessageDefinitions[0x34];
+            CommandValue = MklMessages.JAPPID_FILL_SET_WAKEUP;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_SET_WAKEUP];
             MaxPayloadLength = 1;
             SetCommandData();
         }

@@ -55,8 +55,8 @@ namespace TormeTor.Messages.MKL_Messages.Fill_Messages
 
         private void InitializeVariables()
         {
-            CommandValue = 0x67;
-            Name = MklMessages.MklMessageDefinitions[0x67];
+            CommandValue = MklMessages.JAPPID_FILL_TRANSFER_REQUEST;
+            Name = MklMessages.MklMessageDefinitions[MklMessages.JAPPID_FILL_TRANSFER_REQUEST];
         }
     }
 }
